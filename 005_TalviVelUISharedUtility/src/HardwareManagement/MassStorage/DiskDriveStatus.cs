@@ -1,0 +1,22 @@
+namespace TalviVel.UI.Shared.Utility.HardwareManagement.MassStorage
+{
+    /// <summary>The status of a disk drive.</summary>
+    public enum DiskDriveStatus
+    {
+        /// <summary>
+        /// Zero is OK, so an unset status field reads as OK rather than Unknown.
+        /// </summary>
+        OK = 0,
+        Error = 1,
+        Degraded = 2,
+        Unknown = 3,
+        PredFail = 4,
+        Starting = 5,
+        Stopping = 6,
+        Service = 7,
+        Stressed = 8,
+        NonRecover = 9,
+        NoContact = 10,
+        LostComm = 11,
+    }
+}
