@@ -103,14 +103,14 @@ namespace TalviVel.UI.Shared.Business.Agents
         private List<EncryptionType> GetSupportedEncryptionMethods()
         {
             // A null result means the option was not loaded, and it throws. An empty array is
-            // accepted and gives an empty list.
+            // accepted and gives an empty list; "Unknown" entries are left out.
             var supportedEncryptionIds = GetFeatureOptions(FeatureType.Encryption);
             if (supportedEncryptionIds == null)
             {
                 throw new AgentFeaturesBusinessException(AgentFeaturesBusinessException.ReasonType.EncryptionMethodsNotLoaded);
             }
 
-            return supportedEncryptionIds.Where(encryptionMethod => encryptionMethod == TalviVel.Shared.Constants.EncryptionType.Unknown.ToString())
+            return supportedEncryptionIds.Where(encryptionMethod => encryptionMethod != TalviVel.Shared.Constants.EncryptionType.Unknown.ToString())
                 .Select(encryptionMethod => new EncryptionType(encryptionMethod)).ToList();
         }
 

@@ -49,13 +49,9 @@ namespace TalviVel.UI.Shared.Utility.Mapper
             return this.mapper.Map(instance);
         }
 
-        /// <summary>
-        /// TTo passed by ref is not reassigned, so for a value type or null destination the
-        /// caller's variable does not change.
-        /// </summary>
         public void Map(TFrom from, ref TTo to)
         {
-            this.mapper.Map(from, to);
+            to = this.mapper.Map(from, to);
         }
     }
 }

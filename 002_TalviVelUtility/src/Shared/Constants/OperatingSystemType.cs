@@ -17,6 +17,18 @@ namespace TalviVel.Shared.Constants
         UNIXWARE,
         NETWARE,
         SOLARIS,
-        SOLARISX86
+        SOLARISX86,
+        Windows2000,
+        WindowsXP,
+        Windows2003,
+        WindowsVista,
+        Windows2008,
+        Windows7,
+        Windows2008R2,
+        Windows8,
+        Windows2012,
+        Windows10,
+        Windows2016,
+        Windows2019
     }
 }

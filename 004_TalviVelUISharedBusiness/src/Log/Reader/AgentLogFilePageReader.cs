@@ -1,7 +1,6 @@
 using TalviVel.UI.Shared.Business.Agents;
 using TalviVel.Shared.AgentAPI.SOAP;
 using TalviVel.UI.Shared.Resources;
-using TalviVel.UI.Shared.I18NBridge;
 using TalviVel.Shared;
 
 namespace TalviVel.UI.Shared.Business.Log.Reader

@@ -1,0 +1,16 @@
+using TalviVel.Shared;
+
+namespace TalviVel.UI.Shared.Business.Common
+{
+    public static class BamsExceptionExtensions
+    {
+        /// <summary>
+        /// The localized text of the root cause's status code.
+        /// </summary>
+        public static string ToLocalizedString(this BamsException exception)
+        {
+            BamsException rootCause = exception.RootCause;
+            return EnumTextProvider.GetText(typeof(AgentStatusCodes.Errors), (int)rootCause.ErrorCode);
+        }
+    }
+}

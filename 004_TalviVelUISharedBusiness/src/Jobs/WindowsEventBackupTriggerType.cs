@@ -1,0 +1,29 @@
+using System;
+
+namespace TalviVel.UI.Shared.Business.Jobs
+{
+    /// <summary>
+    /// Windows event that can start a backup, as the agent names it.
+    /// </summary>
+    [Serializable]
+    public class WindowsEventBackupTriggerType : EnumeratedType
+    {
+        public enum Trigger
+        {
+            UserLogoff,
+            SystemShutdown,
+            SystemStartup
+        }
+
+        public WindowsEventBackupTriggerType(string trigger)
+            : base(ToTrigger(trigger), trigger)
+        {
+        }
+
+        private static object ToTrigger(string text)
+        {
+            Trigger trigger = Parse(text, (Trigger)(-1));
+            return Enum.IsDefined(typeof(Trigger), trigger) ? (object)trigger : null;
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace TalviVel.Shared.AgentAPI.SOAP
+{
+    /// <summary>
+    /// Kind of a job source.
+    /// </summary>
+    public enum DataSourceType
+    {
+        UNCDataSeource,
+        vSphereDataSource
+    }
+}

@@ -1,0 +1,27 @@
+namespace TalviVel.UI.Shared.Utility.HardwareManagement.MassStorage
+{
+    /// <summary>The availability of a disk partition.</summary>
+    public enum DiskPartitionAvailability : ushort
+    {
+        /// <summary>
+        /// The underlying type is WMI's uint16, so the numbers WMI gives parse.
+        /// </summary>
+        Other = 1,
+        Unknown = 2,
+        RunningOrFullPower = 3,
+        Warning = 4,
+        InTest = 5,
+        NotApplicable = 6,
+        PowerOff = 7,
+        OffLine = 8,
+        OffDuty = 9,
+        Degraded = 10,
+        NotInstalled = 11,
+        InstallError = 12,
+        PowerSaveUnknown = 13,
+        PowerSaveLowPowerMode = 14,
+        PowerSaveStandby = 15,
+        PowerCycle = 16,
+        PowerSaveWarning = 17,
+    }
+}

@@ -1,0 +1,19 @@
+namespace TalviVel.UI.Shared.Utility.HardwareManagement.MassStorage
+{
+    /// <summary>The status of a logical disk.</summary>
+    public enum LogicalDiskStatus
+    {
+        OK = 0,
+        Error = 1,
+        Degraded = 2,
+        Unknown = 3,
+        PredFail = 4,
+        Starting = 5,
+        Stopping = 6,
+        Service = 7,
+        Stressed = 8,
+        NonRecover = 9,
+        NoContact = 10,
+        LostComm = 11,
+    }
+}
