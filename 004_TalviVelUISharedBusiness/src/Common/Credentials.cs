@@ -9,15 +9,13 @@ namespace TalviVel.UI.Shared.Business.Common
     [Serializable]
     public abstract class Credentials : BusinessObject
     {
-        public string Username { get; set; }
+        public string Username { get; protected set; }
 
-        public string Password { get; set; }
-
-        public string Domain { get; set; }
+        public string Password { get; protected set; }
 
         internal JobCredential ToSoapObject()
         {
-            return new JobCredential { username = Username, password = Password, domain = Domain };
+            return new JobCredential { username = Username, password = Password };
         }
     }
 }

@@ -18,7 +18,6 @@ namespace TalviVel.UI.Shared.Business.Common
 
             Username = credential.username;
             Password = credential.password;
-            Domain = credential.domain;
         }
     }
 }

@@ -10,9 +10,7 @@ namespace TalviVel.Shared.AgentAPI.SOAP
         /// Full path in the catalog, the parent's path and the name joined by "/".
         /// </summary>
         public string path;
-
         public string name;
-
         public CatalogEntryKind kind;
     }
 

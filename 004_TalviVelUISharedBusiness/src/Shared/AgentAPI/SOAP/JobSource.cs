@@ -6,15 +6,10 @@ namespace TalviVel.Shared.AgentAPI.SOAP
     public class JobSource
     {
         public DataSourceType type;
-
         public JobCredential[] credentials;
-
         public JobParameter[] parameters;
-
         public JobSelection[] include;
-
         public JobSelection[] exclude;
-
         public vCenterVMsAppAwareSettings VCenterVMsAppAwareSettings;
 
         public JobSource()
@@ -33,10 +28,7 @@ namespace TalviVel.Shared.AgentAPI.SOAP
     public class JobCredential
     {
         public string username;
-
         public string password;
-
-        public string domain;
     }
 
     /// <summary>
@@ -45,7 +37,6 @@ namespace TalviVel.Shared.AgentAPI.SOAP
     public class JobParameter
     {
         public string name;
-
         public string value;
     }
 

@@ -6,7 +6,6 @@ namespace TalviVel.Shared.AgentAPI.SOAP
     public static class JobTypeName
     {
         public const string UNCJob = "UNC";
-
         public const string VMwareESXJob = "vSphere";
     }
 }

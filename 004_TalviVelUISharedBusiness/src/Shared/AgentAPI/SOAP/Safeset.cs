@@ -8,9 +8,7 @@ namespace TalviVel.Shared.AgentAPI.SOAP
     public class SafesetInfo
     {
         public uint id;
-
         public DateTime backupTime;
-
         public bool encrypted;
     }
 }

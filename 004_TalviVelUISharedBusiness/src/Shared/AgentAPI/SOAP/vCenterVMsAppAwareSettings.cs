@@ -7,11 +7,8 @@ namespace TalviVel.Shared.AgentAPI.SOAP
     public class vCenterVMsAppAwareSettings
     {
         public string vsssyncoption;
-
         public string genericusername;
-
         public string genericpassword;
-
         public vCenterVMAppAwareSetting[] vmsettings;
     }
 
@@ -21,9 +18,7 @@ namespace TalviVel.Shared.AgentAPI.SOAP
     public class vCenterVMAppAwareSetting
     {
         public string id;
-
         public string username;
-
         public string password;
     }
 }
