@@ -1,5 +1,4 @@
 using System;
-using TalviVel.WinCC.Workflows.Resources;
 
 namespace TalviVel.WinCC.Workflows.Code
 {

@@ -87,9 +87,9 @@ namespace TalviVel.WinCC.Workflows.Code
             isDatastoreSelectionEnabled = false;
             NotifyPropertiesChangedForDatastoresShowAndEnable();
 
-            // Only a thread that is currently running is aborted before a new load is started.
+            // A load that is still alive is aborted before a new load is started.
             if (loadDatastoresThread != null &&
-                 loadDatastoresThread.ThreadState == ThreadState.Running)
+                 loadDatastoresThread.IsAlive)
             {
                 loadDatastoresThread.Abort();
             }

@@ -80,7 +80,7 @@ namespace TalviVel.WinCC.Workflows.Code
             NotifyPropertiesChangedForSqlInstancesShowAndEnable();
 
             // A load still running is aborted, so only the latest load writes the list.
-            if (loadSqlInstancesThread?.ThreadState == ThreadState.Running)
+            if (loadSqlInstancesThread?.IsAlive == true)
             {
                 loadSqlInstancesThread.Abort();
             }
@@ -127,6 +127,7 @@ namespace TalviVel.WinCC.Workflows.Code
                 if (value != selectedSqlInstance)
                 {
                     selectedSqlInstance = value;
+                    selectedInstanceName = value?.DisplayName;
                     OnPropertyChanged("SelectedSqlInstance");
                 }
             }

@@ -3,9 +3,8 @@ using System.IO;
 using System.Linq;
 using System.Timers;
 using System.Threading;
-using System.Windows;
 
-using TalviVel.UI.Shared.Business.EnumeratedTypes;
+using TalviVel.Shared.Constants;
 using TalviVel.UI.Shared.Utility;
 using TalviVel.UI.Shared.Resources;
 using TalviVel.UI.Shared.Logging;
@@ -251,7 +250,7 @@ namespace TalviVel.WinCC.Workflows.Code
     {
       OnPropertyChanged("ObjectName");
       OnPropertyChanged("ObjectLabel");
-      OnPropertyChanged("Path");
+      OnPropertyChanged("PathList");
       OnPropertyChanged("PathLabel");
       OnPropertyChanged("ShowWarning");
       OnPropertyChanged("ButtonName");
@@ -286,7 +285,7 @@ namespace TalviVel.WinCC.Workflows.Code
       get
       {
         if (!isVSphere.HasValue)
-          isVSphere = (agent.SystemInfo.OsSuperType != OperatingSystemType.Windows);
+          isVSphere = (agent.SystemInfo.OsSuperType != OperatingSystemSuperType.Windows);
         return isVSphere.GetValueOrDefault();
       }
     }

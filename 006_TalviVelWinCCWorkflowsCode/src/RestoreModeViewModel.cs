@@ -2,12 +2,10 @@ using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.ComponentModel;
-using System.Windows.Automation;
 using System.Drawing;
 
 using TalviVel.UI.Shared.Resources;
 using TalviVel.UI.Shared.Utility;
-using TalviVel.UI.Shared.Business.EnumeratedTypes;
 using TalviVel.UI.Shared.Business.Jobs.Restore;
 using TalviVel.UI.Shared.Business.Jobs;
 

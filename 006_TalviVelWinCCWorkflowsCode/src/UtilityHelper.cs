@@ -2,7 +2,6 @@ using System;
 using System.Security;
 using TalviVel.Shared.Constants;
 using TalviVel.UI.Shared.Business.Agents.Configuration;
-using TalviVel.UI.Shared.Business.Agents.Encryption;
 using TalviVel.UI.Shared.I18NBridge;
 using TalviVel.UI.Shared.Resources;
 using TalviVel.UI.Shared.Utility;
@@ -76,7 +75,7 @@ namespace TalviVel.WinCC.Workflows.Code
         private static bool GetUseSSL(string directConsoleMode)
         {
             // An unparsable or empty mode string becomes NotSupported, which yields plain http.
-            DirectConsoleMode mode = EnumParser.Parse<DirectConsoleMode>(directConsoleMode, DirectConsoleMode.NotSupported);
+            DirectConsoleMode mode = TalviVel.Utility.Constants.Parse<DirectConsoleMode>(directConsoleMode, DirectConsoleMode.NotSupported);
 
             // Only these four single sign-on modes switch the agent address to https.
             if (mode == DirectConsoleMode.IdentityPassthrough ||

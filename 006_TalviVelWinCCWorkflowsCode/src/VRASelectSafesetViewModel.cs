@@ -1,31 +1,15 @@
 using System;
 using System.Collections.Generic;
-using UI.Shared.Utility.Helpers;
 using TalviVel.UI.Shared.Business;
-using TalviVel.UI.Shared.Business.Administering;
-using TalviVel.UI.Shared.Business.Admistering.Usergroups;
-using TalviVel.UI.Shared.Business.AgentRoot;
 using TalviVel.UI.Shared.Business.Agents;
 using TalviVel.UI.Shared.Business.Browsing;
 using TalviVel.UI.Shared.Business.Common;
-using TalviVel.UI.Shared.Business.HelpInfo;
 using TalviVel.UI.Shared.Business.Jobs;
-using TalviVel.UI.Shared.Business.Jobs.Files;
 using TalviVel.UI.Shared.Business.Jobs.Restore;
-using TalviVel.UI.Shared.Business.Jobs.Schedules;
-using TalviVel.UI.Shared.Business.Overview;
 using TalviVel.UI.Shared.Business.Processes;
-using TalviVel.UI.Shared.Business.Security;
-using TalviVel.UI.Shared.Business.ServerRoot;
-using TalviVel.UI.Shared.Business.Sessions;
-using TalviVel.UI.Shared.Business.Settings;
 using TalviVel.UI.Shared.Business.Utils;
-using TalviVel.UI.Shared.Business.VaultRoot;
 using TalviVel.UI.Shared.Business.Vaults;
-using TalviVel.UI.Shared.Business.System;
 using TalviVel.UI.Shared.Logging;
-using System.Windows.Documents;
-using TalviVel.UI.Shared.Business.Events;
 using TalviVel.UI.Shared.Business.Jobs.Restore.VSphere;
 using System.Threading;
 using System.Linq;
@@ -414,7 +398,7 @@ namespace TalviVel.WinCC.Workflows.Code
                 // A null value throws here. Choosing the local location shows the alternate path
                 // input.
                 IsAlternateSafesetLocationVisible = selectedSafesetLocation.LocationType == SafesetLocationType.LOCAL;
-                OnPropertyChanged("SelectedSourceLocationForRestore");
+                OnPropertyChanged("SelectedSafesetLocation");
             }
         }
 
@@ -514,12 +498,11 @@ namespace TalviVel.WinCC.Workflows.Code
         #region Public methods
 
         /// <summary>
-        /// Acts only when the state is exactly Running. While the worker sleeps between polls its
-        /// state is WaitSleepJoin, and the call does nothing.
+        /// Aborts the download while its worker is alive, also while it sleeps between polls.
         /// </summary>
         public void AbortDownloadCatalogsAsync()
         {
-            if (downloadCatalogsThread != null && downloadCatalogsThread.ThreadState == System.Threading.ThreadState.Running)
+            if (downloadCatalogsThread != null && downloadCatalogsThread.IsAlive)
             {
                 downloadCatalogsThread.Abort();
             }
@@ -531,7 +514,7 @@ namespace TalviVel.WinCC.Workflows.Code
         /// </summary>
         public void DownloadCatalogsAsync()
         {
-            if (downloadCatalogsThread != null && downloadCatalogsThread.ThreadState == System.Threading.ThreadState.Running)
+            if (downloadCatalogsThread != null && downloadCatalogsThread.IsAlive)
             {
                 downloadCatalogsThread.Abort();
             }

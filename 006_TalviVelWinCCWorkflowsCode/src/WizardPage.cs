@@ -5,8 +5,6 @@ using TalviVel.UI.Shared.Resources;
 using TalviVel.UI.Shared.WizardFramework;
 using TalviVel.UI.Shared.WizardFramework.Components;
 using TalviVel.UI.Shared.WizardFramework.UI.Pages;
-using TalviVel.UI.Shared.WizardFramework.UI.Sections;
-using TalviVel.UI.Shared.WizardFramework.UI.Windows;
 using TalviVel.WinCC.UserControls.Code;
 using TalviVel.WinCC.UserControls.Resources;
 using System.Windows.Controls;

@@ -1,0 +1,10 @@
+namespace TalviVel.UI.Shared.WizardFramework
+{
+    /// <summary>
+    /// A page with context-sensitive help.
+    /// </summary>
+    public interface IHelp
+    {
+        int HelpTopicID { get; }
+    }
+}
