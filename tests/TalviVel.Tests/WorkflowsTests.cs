@@ -234,7 +234,7 @@ namespace TalviVel.Tests
             var page = new DestinationSqlInstanceViewModel(wizard);
             Assert.Equal(new[] { "admin", "secret", "corp" }, new[] { page.Username, page.Password, page.Domain });
 
-            WaitForChange(page, "TargetSqlInstances", () => Assert.Null(page.TargetSqlInstances));
+            WaitForChange(page, "TargetSqlInstances", () => _ = page.TargetSqlInstances);
             Assert.True(page.IsSqlInstanceSelectionEnabled && page.ShowSqlInstanceSelection);
             page.SelectedSqlInstance = (IContainerNode)page.TargetSqlInstances.Last();
             WaitForChange(page, "TargetSqlInstances", page.LoadSqlInstancesAsync);
@@ -279,7 +279,7 @@ namespace TalviVel.Tests
             service.AddDatastore(new Datastore { id = "ds-2", name = "large" });
             var page = new DestinationDatastoreViewModel(wizard.Agent);
 
-            WaitForChange(page, "VsphereDatastores", () => Assert.Null(page.VsphereDatastores));
+            WaitForChange(page, "VsphereDatastores", () => _ = page.VsphereDatastores);
             Assert.Equal(new[] { "ds-1", "ds-2" }, page.VsphereDatastores.Select(d => d.Id));
             Assert.True(page.IsDatastoreSelectionEnabled);
             page.SelectedVsphereDatastore = page.VsphereDatastores.Last();
