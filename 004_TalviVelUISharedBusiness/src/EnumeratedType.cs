@@ -34,6 +34,16 @@ namespace TalviVel.UI.Shared.Business
             }
         }
 
+        /// <summary>
+        /// The member of TEnum that the text names (case ignored), or null when it names none, so
+        /// that the value reads as unknown.
+        /// </summary>
+        protected static object ParseMember<TEnum>(string value) where TEnum : struct
+        {
+            TEnum member = Parse(value, (TEnum)Enum.ToObject(typeof(TEnum), -1));
+            return Enum.IsDefined(typeof(TEnum), member) ? (object)member : null;
+        }
+
         protected static T Parse<T>(string value, T defaultValue)
         {
             T result = defaultValue;

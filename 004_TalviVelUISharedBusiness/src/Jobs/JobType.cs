@@ -37,14 +37,8 @@ namespace TalviVel.UI.Shared.Business.Jobs
         public static readonly JobType SharePoint = new JobType("SharePoint");
 
         public JobType(string jobType)
-            : base(ToKind(jobType), jobType)
+            : base(ParseMember<Kind>(jobType), jobType)
         {
-        }
-
-        private static object ToKind(string text)
-        {
-            Kind kind = Parse(text, (Kind)(-1));
-            return Enum.IsDefined(typeof(Kind), kind) ? (object)kind : null;
         }
     }
 }

@@ -16,14 +16,8 @@ namespace TalviVel.UI.Shared.Business.Jobs
         }
 
         public WindowsEventBackupTriggerType(string trigger)
-            : base(ToTrigger(trigger), trigger)
+            : base(ParseMember<Trigger>(trigger), trigger)
         {
-        }
-
-        private static object ToTrigger(string text)
-        {
-            Trigger trigger = Parse(text, (Trigger)(-1));
-            return Enum.IsDefined(typeof(Trigger), trigger) ? (object)trigger : null;
         }
     }
 }

@@ -10,14 +10,8 @@ namespace TalviVel.UI.Shared.Business.Jobs.Encryption
     public class EncryptionType : EnumeratedType
     {
         public EncryptionType(string encryptionType)
-            : base(ToMethod(encryptionType), encryptionType)
+            : base(ParseMember<TalviVel.Shared.Constants.EncryptionType>(encryptionType), encryptionType)
         {
-        }
-
-        private static object ToMethod(string text)
-        {
-            var method = Parse(text, (TalviVel.Shared.Constants.EncryptionType)(-1));
-            return Enum.IsDefined(typeof(TalviVel.Shared.Constants.EncryptionType), method) ? (object)method : null;
         }
     }
 }

@@ -19,14 +19,8 @@ namespace TalviVel.UI.Shared.Business.Jobs.Processing
         public static readonly CompressionLevel Smaller = new CompressionLevel("Smaller");
 
         public CompressionLevel(string compressionLevel)
-            : base(ToLevel(compressionLevel), compressionLevel)
+            : base(ParseMember<Level>(compressionLevel), compressionLevel)
         {
-        }
-
-        private static object ToLevel(string text)
-        {
-            Level level = Parse(text, (Level)(-1));
-            return Enum.IsDefined(typeof(Level), level) ? (object)level : null;
         }
     }
 }
