@@ -77,13 +77,8 @@ namespace TalviVel.AgentService
             {
                 Check("SaveJob");
                 if (string.IsNullOrEmpty(jobConfig.id) || string.IsNullOrEmpty(jobConfig.name)) throw Failure(Errors.badData, "A job needs an id and a name.");
-                if (jobs.Any(j => string.Equals(j.name, jobConfig.name, StringComparison.OrdinalIgnoreCase) && !string.Equals(j.id, jobConfig.id, StringComparison.OrdinalIgnoreCase)))
-                {
-                    throw Failure(Errors.configFileExists, "A job named " + jobConfig.name + " already exists.");
-                }
+                ListJob(jobConfig.name, new JobSummary { id = jobConfig.id, name = jobConfig.name, type = jobConfig.Type });
                 jobConfigs[jobConfig.id] = Copy(jobConfig);
-                jobs.RemoveAll(j => string.Equals(j.id, jobConfig.id, StringComparison.OrdinalIgnoreCase));
-                jobs.Add(new JobSummary { id = jobConfig.id, name = jobConfig.name, type = jobConfig.Type });
             }
         }
 

@@ -235,12 +235,7 @@ namespace TalviVel.AgentService
                 JobSummary job = FindComputerJobs(vaultId, computerId).FirstOrDefault(j => string.Equals(j.id, jobId, StringComparison.OrdinalIgnoreCase));
                 if (job == null) throw Failure(Errors.objectNotFound, "No job " + jobId + " on the vault.");
                 if (string.IsNullOrEmpty(job.name) || string.IsNullOrEmpty(job.type)) throw Failure(Errors.badData, "The vault's job is incomplete.");
-                if (jobs.Any(j => string.Equals(j.name, jobName, StringComparison.OrdinalIgnoreCase) && !string.Equals(j.id, jobId, StringComparison.OrdinalIgnoreCase)))
-                {
-                    throw Failure(Errors.configFileExists, "A job named " + jobName + " already exists.");
-                }
-                jobs.RemoveAll(j => string.Equals(j.id, jobId, StringComparison.OrdinalIgnoreCase));
-                jobs.Add(Copy(job));
+                ListJob(jobName, Copy(job));
                 OnJobDownloaded(vaultId, computerId, job);
             }
         }
@@ -355,6 +350,20 @@ namespace TalviVel.AgentService
         private static BamsException Failure(Errors code, string message)
         {
             return new BamsException(code, message);
+        }
+
+        /// <summary>
+        /// Lists the job in place of the one with its id; a job named so with another id gives
+        /// configFileExists.
+        /// </summary>
+        private void ListJob(string name, JobSummary job)
+        {
+            if (jobs.Any(j => string.Equals(j.name, name, StringComparison.OrdinalIgnoreCase) && !string.Equals(j.id, job.id, StringComparison.OrdinalIgnoreCase)))
+            {
+                throw Failure(Errors.configFileExists, "A job named " + name + " already exists.");
+            }
+            jobs.RemoveAll(j => string.Equals(j.id, job.id, StringComparison.OrdinalIgnoreCase));
+            jobs.Add(job);
         }
 
         private VaultEntry FindVault(string vaultId)

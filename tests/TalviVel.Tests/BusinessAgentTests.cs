@@ -14,7 +14,6 @@ using TalviVel.UI.Shared.Business.Jobs;
 using TalviVel.UI.Shared.Business.Log;
 using TalviVel.UI.Shared.Business.Processes;
 using TalviVel.UI.Shared.Business.Vaults;
-using TalviVel.UI.Shared.DataAccess;
 using Xunit;
 using Errors = TalviVel.Shared.AgentStatusCodes.Errors;
 
@@ -28,10 +27,7 @@ namespace TalviVel.Tests
         private IAgent Agent(Type kind, AgentType agentType = AgentType.Server,
             OperatingSystemSuperType superType = OperatingSystemSuperType.Windows, OperatingSystemType osType = OperatingSystemType.Windows2012)
         {
-            var builder = new ContainerBuilder();
-            builder.RegisterModule<SharedBusinessRegistrationModule>();
-            var create = builder.Build().Resolve<Func<Type, IAgentAccess, SystemInfo, IAgent>>();
-            return create(kind, access, new SystemInfo("agent1", osType, superType, agentType, null));
+            return ModuleAgent.Create(kind, access, new SystemInfo("agent1", osType, superType, agentType, null));
         }
 
         private IAgent Agent() => Agent(typeof(IAgent));

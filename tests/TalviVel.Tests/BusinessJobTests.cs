@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
-using Autofac;
 using TalviVel.AgentService;
 using TalviVel.Shared;
 using TalviVel.Shared.AgentAPI.SOAP;
@@ -18,7 +17,6 @@ using TalviVel.UI.Shared.Business.Jobs.Log;
 using TalviVel.UI.Shared.Business.Jobs.Restore;
 using TalviVel.UI.Shared.Business.Jobs.Restore.VSphere;
 using TalviVel.UI.Shared.Business.Vaults;
-using TalviVel.UI.Shared.DataAccess;
 using Xunit;
 using Errors = TalviVel.Shared.AgentStatusCodes.Errors;
 
@@ -39,10 +37,7 @@ namespace TalviVel.Tests
 
         private IAgent Agent(Type kind = null)
         {
-            var builder = new ContainerBuilder();
-            builder.RegisterModule<SharedBusinessRegistrationModule>();
-            var create = builder.Build().Resolve<Func<Type, IAgentAccess, SystemInfo, IAgent>>();
-            return create(kind ?? typeof(IAgent), access, new SystemInfo("agent1", OperatingSystemType.Windows2012, OperatingSystemSuperType.Windows, AgentType.Server, null));
+            return ModuleAgent.Create(kind ?? typeof(IAgent), access, new SystemInfo("agent1", OperatingSystemType.Windows2012, OperatingSystemSuperType.Windows, AgentType.Server, null));
         }
 
         private T Load<T>(JobConfig config, IAgent agent = null) where T : IJob

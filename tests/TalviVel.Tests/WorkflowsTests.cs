@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
 using System.Threading;
-using Autofac;
 using TalviVel.AgentService;
 using TalviVel.Shared.AgentAPI.SOAP;
 using TalviVel.Shared.Constants;
@@ -17,7 +16,6 @@ using TalviVel.UI.Shared.Business.Jobs.Log;
 using TalviVel.UI.Shared.Business.Jobs.Restore;
 using TalviVel.UI.Shared.Business.Jobs.Restore.VSphere;
 using TalviVel.UI.Shared.Business.Processes;
-using TalviVel.UI.Shared.DataAccess;
 using TalviVel.UI.Shared.Resources;
 using TalviVel.Utility;
 using TalviVel.WinCC.Workflows.Code;
@@ -58,10 +56,7 @@ namespace TalviVel.Tests
                 parameters = new[] { new JobParameter { name = Constants.Parameters.ENCRYPTIONPASSWORDHINT, value = "pet" } }
             });
 
-            var builder = new ContainerBuilder();
-            builder.RegisterModule<SharedBusinessRegistrationModule>();
-            var agentFactory = builder.Build().Resolve<Func<Type, IAgentAccess, SystemInfo, IAgent>>();
-            IAgent agent = agentFactory(vSphere ? typeof(IVsphereAgent) : typeof(IAgent), service,
+            IAgent agent = ModuleAgent.Create(vSphere ? typeof(IVsphereAgent) : typeof(IAgent), service,
                 new SystemInfo(info.systemName, info.osType, info.osSuperType, info.agentType, vSphere ? new Uri(info.applianceManagementConsoleUrl) : null));
             return new WinCCWizardModel
             {
