@@ -338,6 +338,20 @@ static LSA_REFERENCED_DOMAIN_LIST *localDomain(Policy *p)
     return list;
 }
 
+/* The status of a lookup; when nothing was mapped, its buffers are freed and nothing is returned. */
+static NTSTATUS lookupStatus(size_t mapped, size_t count, void **translated, LSA_REFERENCED_DOMAIN_LIST **referencedDomains)
+{
+    if (mapped == 0) {
+        free(*translated);
+        free(*referencedDomains);
+        *translated = NULL;
+        *referencedDomains = NULL;
+        return STATUS_NONE_MAPPED;
+    }
+
+    return mapped < count ? STATUS_SOME_NOT_MAPPED : STATUS_SUCCESS;
+}
+
 NTSTATUS LsaLookupSids(void *policyHandle, uint32_t count, void **sids, LSA_REFERENCED_DOMAIN_LIST **referencedDomains,
                        LSA_TRANSLATED_NAME **names)
 {
@@ -368,15 +382,7 @@ NTSTATUS LsaLookupSids(void *policyHandle, uint32_t count, void **sids, LSA_REFE
         mapped += a != NULL;
     }
 
-    if (mapped == 0) {
-        free(*names);
-        free(*referencedDomains);
-        *names = NULL;
-        *referencedDomains = NULL;
-        return STATUS_NONE_MAPPED;
-    }
-
-    return mapped < count ? STATUS_SOME_NOT_MAPPED : STATUS_SUCCESS;
+    return lookupStatus(mapped, count, (void **)names, referencedDomains);
 }
 
 /*
@@ -408,13 +414,5 @@ NTSTATUS LsaLookupNames2(void *policyHandle, uint32_t flags, uint32_t count, LSA
         mapped += a != NULL;
     }
 
-    if (mapped == 0) {
-        free(*sids);
-        free(*referencedDomains);
-        *sids = NULL;
-        *referencedDomains = NULL;
-        return STATUS_NONE_MAPPED;
-    }
-
-    return mapped < count ? STATUS_SOME_NOT_MAPPED : STATUS_SUCCESS;
+    return lookupStatus(mapped, count, (void **)sids, referencedDomains);
 }
