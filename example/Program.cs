@@ -40,7 +40,8 @@ namespace TalviVel.Example
                 Console.WriteLine("Compression levels: {0}", string.Join(", ", features.SupportedCompressionLevels.Select(l => l.LocalizedText)));
                 Console.WriteLine("Encryption methods: {0}", string.Join(", ", features.SupportedEncryptionMethods.Select(m => m.LocalizedText)));
                 Console.WriteLine("Random restore: {0}, VM granular restore: {1}", features.SupportsRandomRestore, features.SupportsVMGranularRestore);
-                foreach (Vault vault in appliance.LoadVaultCollection())
+                var vaults = appliance.LoadVaultCollection();
+                foreach (Vault vault in vaults)
                 {
                     Console.WriteLine("Vault {0}: retry for {1} min, every {2} s", vault.VaultReference, vault.RetryPeriodInMinutes, vault.RetryDelayInSeconds);
                 }
@@ -60,7 +61,7 @@ namespace TalviVel.Example
                 wizard.SummaryList["Mode"] = new SummaryItem("Restore mode", modePage.RestoreModes.Single(m => m.Mode == modePage.SelectedRestoreMode).Name);
 
                 var options = wizard.Job.GetDefaultRestoreOptions();
-                var safesetPage = new VRASelectSafesetViewModel(appliance, appliance.LoadVaultCollection().Single(), wizard.Job, wizard.Job.LoadSafesets(), options);
+                var safesetPage = new VRASelectSafesetViewModel(appliance, vaults.Single(), wizard.Job, wizard.Job.LoadSafesets(), options);
                 safesetPage.Password = Password;
                 options.Password = safesetPage.Password;
                 Exception failure = null;
@@ -91,8 +92,9 @@ namespace TalviVel.Example
                     loaded.Wait();
                 }
                 if (failure != null) throw failure;
-                Console.WriteLine("== Datastores: {0}", string.Join(", ", datastorePage.VsphereDatastores.Select(d => d.Name)));
-                datastorePage.SelectedVsphereDatastore = datastorePage.VsphereDatastores.First();
+                var datastores = datastorePage.VsphereDatastores;
+                Console.WriteLine("== Datastores: {0}", string.Join(", ", datastores.Select(d => d.Name)));
+                datastorePage.SelectedVsphereDatastore = datastores.First();
                 wizard.SummaryList["Datastore"] = new SummaryItem("Datastore", datastorePage.SelectedVsphereDatastore.Name);
 
                 var summaryPage = new RestoreSummaryViewModel(wizard);
