@@ -23,7 +23,7 @@ namespace TalviVel.UI.Shared.Utility
 
         /// <summary>
         /// Gets the install location read from the first of the <see cref="regKeys"/> that exists,
-        /// or null when none does, i.e. the application is not installed.
+        /// joined with <see cref="path"/>, or null when none does, i.e. the application is not installed.
         /// </summary>
         public string Path
         {
@@ -35,7 +35,8 @@ namespace TalviVel.UI.Shared.Utility
                     {
                         if (key != null)
                         {
-                            return key.GetValue(InstallLocationValue) as string;
+                            var location = key.GetValue(InstallLocationValue) as string;
+                            return location == null ? null : System.IO.Path.Combine(location, this.path);
                         }
                     }
                 }

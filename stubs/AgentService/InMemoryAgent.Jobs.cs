@@ -77,15 +77,15 @@ namespace TalviVel.AgentService
             {
                 Check("SaveJob");
                 if (string.IsNullOrEmpty(jobConfig.id) || string.IsNullOrEmpty(jobConfig.name)) throw Failure(Errors.badData, "A job needs an id and a name.");
-                ListJob(jobConfig.name, new JobSummary { id = jobConfig.id, name = jobConfig.name, type = jobConfig.Type });
+                ListJob(jobConfig.name, Summary(jobConfig));
                 jobConfigs[jobConfig.id] = Copy(jobConfig);
             }
         }
 
-        /// <summary>A job copied from the vault gets the configuration its summary tells.</summary>
-        partial void OnJobDownloaded(string vaultId, string computerId, JobSummary job)
+        /// <summary>A job copied from the vault gets the configuration the vault holds.</summary>
+        partial void OnJobDownloaded(JobConfig job)
         {
-            jobConfigs[job.id] = new JobConfig { id = job.id, name = job.name, Type = job.type, vaultId = vaultId };
+            jobConfigs[job.id] = Copy(job);
         }
 
         public MountCapabilityStatus GetMountCapabilityStatus(MountType mountType)

@@ -26,7 +26,7 @@ namespace TalviVel.AgentService
             internal VaultSettings Settings;
             internal readonly List<VaultFeature> Features = new List<VaultFeature>();
             internal readonly List<VaultComputer> Computers = new List<VaultComputer>();
-            internal readonly Dictionary<string, List<JobSummary>> Jobs = new Dictionary<string, List<JobSummary>>(StringComparer.OrdinalIgnoreCase);
+            internal readonly Dictionary<string, List<JobConfig>> Jobs = new Dictionary<string, List<JobConfig>>(StringComparer.OrdinalIgnoreCase);
         }
 
         private class ProcessEntry
@@ -107,16 +107,16 @@ namespace TalviVel.AgentService
 
         public void AddVaultComputer(string vaultId, VaultComputer computer) { lock (stateLock) FindVault(vaultId).Computers.Add(Copy(computer)); }
 
-        /// <summary>A job the computer backed up to the vault.</summary>
-        public void AddVaultJob(string vaultId, string computerId, JobSummary job)
+        /// <summary>A job the computer backed up to the vault, with the configuration the vault holds.</summary>
+        public void AddVaultJob(string vaultId, string computerId, JobConfig job)
         {
             lock (stateLock)
             {
                 var vault = FindVault(vaultId);
-                List<JobSummary> computerJobs;
+                List<JobConfig> computerJobs;
                 if (!vault.Jobs.TryGetValue(computerId, out computerJobs))
                 {
-                    vault.Jobs[computerId] = computerJobs = new List<JobSummary>();
+                    vault.Jobs[computerId] = computerJobs = new List<JobConfig>();
                 }
                 computerJobs.Add(Copy(job));
             }
@@ -220,11 +220,11 @@ namespace TalviVel.AgentService
 
         public JobSummary[] LoadVaultComputerJobs(string vaultId, string computerId)
         {
-            lock (stateLock) { Check("LoadVaultComputerJobs"); return Copy(FindComputerJobs(vaultId, computerId).ToArray()); }
+            lock (stateLock) { Check("LoadVaultComputerJobs"); return FindComputerJobs(vaultId, computerId).Select(Summary).ToArray(); }
         }
 
         /// <summary>
-        /// Copies the vault's job to the agent. A local job of that name with another id gives
+        /// Copies the vault's job and its configuration to the agent. A local job of that name with another id gives
         /// configFileExists; a vault job without name or type gives badData.
         /// </summary>
         public void DownloadVaultJob(string vaultId, string computerId, string jobName, string jobId)
@@ -232,16 +232,16 @@ namespace TalviVel.AgentService
             lock (stateLock)
             {
                 Check("DownloadVaultJob");
-                JobSummary job = FindComputerJobs(vaultId, computerId).FirstOrDefault(j => string.Equals(j.id, jobId, StringComparison.OrdinalIgnoreCase));
+                JobConfig job = FindComputerJobs(vaultId, computerId).FirstOrDefault(j => string.Equals(j.id, jobId, StringComparison.OrdinalIgnoreCase));
                 if (job == null) throw Failure(Errors.objectNotFound, "No job " + jobId + " on the vault.");
-                if (string.IsNullOrEmpty(job.name) || string.IsNullOrEmpty(job.type)) throw Failure(Errors.badData, "The vault's job is incomplete.");
-                ListJob(jobName, Copy(job));
-                OnJobDownloaded(vaultId, computerId, job);
+                if (string.IsNullOrEmpty(job.name) || string.IsNullOrEmpty(job.Type)) throw Failure(Errors.badData, "The vault's job is incomplete.");
+                ListJob(jobName, Summary(job));
+                OnJobDownloaded(job);
             }
         }
 
         /// <summary>Lets the job part copy a downloaded job's configuration.</summary>
-        partial void OnJobDownloaded(string vaultId, string computerId, JobSummary job);
+        partial void OnJobDownloaded(JobConfig job);
 
         public JobSummary[] LoadJobList()
         {
@@ -374,15 +374,20 @@ namespace TalviVel.AgentService
             return vault;
         }
 
-        private List<JobSummary> FindComputerJobs(string vaultId, string computerId)
+        private List<JobConfig> FindComputerJobs(string vaultId, string computerId)
         {
             var vault = FindVault(vaultId);
             if (!vault.Computers.Any(c => string.Equals(c.computerId, computerId, StringComparison.OrdinalIgnoreCase)))
             {
                 throw Failure(Errors.objectNotFound, "No computer " + computerId + " on the vault.");
             }
-            List<JobSummary> computerJobs;
-            return vault.Jobs.TryGetValue(computerId, out computerJobs) ? computerJobs : new List<JobSummary>();
+            List<JobConfig> computerJobs;
+            return vault.Jobs.TryGetValue(computerId, out computerJobs) ? computerJobs : new List<JobConfig>();
+        }
+
+        private static JobSummary Summary(JobConfig job)
+        {
+            return new JobSummary { id = job.id, name = job.name, type = job.Type };
         }
 
         private List<string> FindLog(string logName)

@@ -40,7 +40,11 @@ namespace TalviVel.Tests
         {
             access.AddVault(new VaultSettings { id = VaultId, retryPeriod = 600 });
             access.AddVaultComputer(VaultId, new VaultComputer { computerId = "c1", hostName = "host1" });
-            access.AddVaultJob(VaultId, "c1", new JobSummary { name = "Files", id = "j1", type = "UNC" });
+            access.AddVaultJob(VaultId, "c1", new JobConfig
+            {
+                name = "Files", id = "j1", Type = "UNC", vaultId = VaultId,
+                sources = new[] { new JobSource(DataSourceType.UNCDataSeource) { include = new[] { new JobSelection { startLocation = @"\\srv\files" } } } },
+            });
             return Agent().LoadVaultCollection()[0];
         }
 
@@ -194,7 +198,11 @@ namespace TalviVel.Tests
             Assert.Equal(JobType.Unc, job.JobType);
             computer.DownloadJobFromVault(job);
 
-            Assert.Equal("j1", Agent().LoadJobInfoCollection().Single().JobReference.JobId);
+            access.SetFeatureOption("Compression", "Faster");
+            IAgent agent = Agent();
+            var unc = Assert.IsType<UNCJob>(agent.LoadJob(agent.LoadJobInfoCollection().Single()));
+            Assert.Equal("j1", unc.JobReference.JobId);
+            Assert.Equal(@"\\srv\files", unc.IncludeItems.Single().StartLocation);
         }
 
         [Theory]

@@ -36,8 +36,9 @@ namespace TalviVel.Tests
         public void GetDiskDrives_ListsDrivesWithPartitionsLogicalDisksAndLetters()
         {
             WmiRepository.Clear();
-            var drive = Wmi("Win32_DiskDrive", ("Model", "Disk A"), ("Index", 0u), ("MediaType", "Fixed hard disk media"));
-            var boot = Wmi("Win32_DiskPartition", ("Index", 0u), ("Type", "NTFS"), ("Availability", (ushort)3));
+            var drive = Wmi("Win32_DiskDrive", ("Model", "Disk A"), ("Index", 0u), ("MediaType", "Fixed hard disk media"),
+                ("Availability", (ushort)3), ("StatusInfo", (ushort)3));
+            var boot = Wmi("Win32_DiskPartition", ("Index", 0u), ("Type", "NTFS"), ("Availability", (ushort)3), ("Access", (ushort)3));
             var data = Wmi("Win32_DiskPartition", ("Index", 1u), ("Type", "GPT: Basic Data"));
             var c = Wmi("Win32_LogicalDisk", ("Caption", "C:"), ("DriveType", 3u), ("FileSystem", "NTFS"), ("Status", "OK"));
             var d = Wmi("Win32_LogicalDisk", ("Caption", "D:"), ("DriveType", 3u), ("Access", (ushort)3));
@@ -51,6 +52,9 @@ namespace TalviVel.Tests
             var only = Assert.Single(drives);
             Assert.Equal("Disk A", only.Model);
             Assert.Equal(DiskDriveMediaType.FixedHardDrive, only.MediaType);
+            Assert.Equal(DiskDriveAvailability.RunningOrFullPower, only.Availability);
+            Assert.Equal(DiskDriveStatusInfo.Enabled, only.StatusInfo);
+            Assert.Equal(DiskPartitionAccess.ReadWriteSupported, only.Partitions[0].Access);
             Assert.Equal("C:, D:", only.DriveLetters);
             Assert.Equal(new[] { DiskPartitionType.NTFS, DiskPartitionType.Unknown }, only.Partitions.Select(p => p.Type).ToArray());
             Assert.Equal(DiskPartitionAvailability.RunningOrFullPower, only.Partitions[0].Availability);
@@ -89,12 +93,6 @@ namespace TalviVel.Tests
         public void ParseEnum_MatchesNamesAndDefinedNumbersElseDefault(object value, LogicalDiskDriveType expected)
         {
             Assert.Equal(expected, MassStorageUtilities.ParseEnum<LogicalDiskDriveType>(value, LogicalDiskDriveType.Unknown));
-        }
-
-        [Fact]
-        public void ParseEnum_NumberOfAnotherTypeThrows()
-        {
-            Assert.Throws<ArgumentException>(() => MassStorageUtilities.ParseEnum<LogicalDiskDriveType>(3, LogicalDiskDriveType.Unknown));
         }
 
         [Theory]
@@ -208,7 +206,7 @@ namespace TalviVel.Tests
         }
 
         [Fact]
-        public void TalvivelPortal_PathIsTheInstallLocationOnceItsKeyIsWritten()
+        public void TalvivelPortal_PathIsItsPageInTheInstallLocationOnceItsKeyIsWritten()
         {
             const string key = @"SOFTWARE\TalviVel\InfoStage\Portal";
             var portal = new TalvivelPortal();
@@ -221,7 +219,7 @@ namespace TalviVel.Tests
                     written.SetValue("InstallLocation", "/opt/portal");
                 }
 
-                Assert.Equal("/opt/portal", portal.Path);
+                Assert.Equal(Path.Combine("/opt/portal", "PortalLoginPage"), portal.Path);
             }
             finally
             {

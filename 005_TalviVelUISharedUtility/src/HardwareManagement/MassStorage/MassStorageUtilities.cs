@@ -20,8 +20,11 @@ namespace TalviVel.UI.Shared.Utility.HardwareManagement.MassStorage
         {
             if (value != null)
             {
-                // Enum.IsDefined throws if value is not a string or of the enum's underlying type,
-                // e.g. a UInt16 WMI value for an int enum.
+                if (!(value is string))
+                {
+                    value = Convert.ChangeType(value, Enum.GetUnderlyingType(typeof(T)));
+                }
+
                 if (Enum.IsDefined(typeof(T), value))
                 {
                     if (value is string)
