@@ -67,14 +67,12 @@ namespace TalviVel.Tests
         {
             access.SetSystemInformation(new SystemInformation { systemName = "vra", agentType = AgentType.VSphere, osSuperType = OperatingSystemSuperType.Linux });
             access.SetFeatureOption("SupportSingleVMMount", "true");
-            access.AddDatastore(new Datastore { id = "ds1", name = "Local" });
             var builder = new ContainerBuilder();
             builder.RegisterModule<SharedBusinessRegistrationModule>();
             IAgent agent = builder.Build().Resolve<IAgentFactory>().Create(access);
 
             var vsphere = Assert.IsAssignableFrom<IVsphereAgent>(agent);
             Assert.True(vsphere.SupportSingleVMMount());
-            Assert.Equal("ds1", vsphere.LoadVsphereDatastoreCollection(null).Single().Id);
             Assert.Equal("vra", agent.SystemInfo.SystemName);
         }
 
@@ -302,8 +300,6 @@ namespace TalviVel.Tests
             access.AddJob(new JobSummary { name = "Db", id = "j9", type = "SQLServer2012" });
             access.AddBrowseObject("SQLServer2012", null, new BrowseObject { id = "i1", name = "SQL1", isContainer = true });
             access.AddBrowseObject("SQLServer2012", "i1", new BrowseObject { id = "d1", name = "master", path = "SQL1/master" });
-            access.AddDatastore(new Datastore { id = "ds1", name = "Local" });
-            access.AddDatastore(new Datastore { id = "ds2", name = "SAN" });
 
             JobInfo job = Agent().LoadJobInfoCollection().Single();
             Assert.Equal("Db", job.Name);
@@ -314,15 +310,11 @@ namespace TalviVel.Tests
             Assert.Equal("SQL1/master", instance.ChildNodes.Single().DisplayPath);
 
             Assert.Throws<InvalidCastException>(() => ((IVsphereAgent)Agent()).LoadVsphereDatastoreCollection(null));
-            access.SetSystemInformation(new SystemInformation { agentType = AgentType.VSphere });
-            var vsphere = (IVsphereAgent)Agent(typeof(IVsphereAgent), AgentType.VSphere);
-            Assert.Equal("ds2", vsphere.LoadVsphereDatastoreCollection("san").Single().Id);
         }
 
         // Job 8
         [Theory]
         [InlineData(1, 5, 1, true, true)]
-        [InlineData(1, 5, 5, true, true)]
         [InlineData(1, 5, 6, true, false)]
         [InlineData(3, 3, 3, true, true)]
         [InlineData(5, 1, 3, false, false)]

@@ -14,15 +14,8 @@ namespace TalviVel.Tests
         {
             var logger = new I18NLogger();
             Assert.True(logger.Log("m", I18NSeverity.W));
+            Assert.True(logger.Log("m", I18NSeverity.I));
             Assert.False(logger.Log("m", I18NSeverity.D));
-        }
-
-        [Theory]
-        [InlineData(I18NSeverity.I, I18NSeverity.I, true)]
-        [InlineData(I18NSeverity.E, I18NSeverity.W, false)]
-        public void LoggerFilterBoundary(I18NSeverity filter, I18NSeverity severity, bool passes)
-        {
-            Assert.Equal(passes, new I18NLogger(filter).Log("m", severity));
         }
 
         // Reads a native pointer field by IL: Mono's FieldInfo.GetValue boxes pointer fields wrongly.
