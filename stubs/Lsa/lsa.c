@@ -6,10 +6,12 @@
  *
  * The policy is the text file named by the environment variable LSA_POLICY_FILE, read when a
  * policy is opened: one "account: right, right" line per account. Account i (0-based) gets the
- * SID S-1-5-21-0-0-0-(1000+i) in the domain of the local machine. Strings are UTF-16 as LSA
- * returns them; failures return the real NTSTATUS codes.
+ * SID S-1-5-21-0-0-0-(1000+i) in the domain of the local machine. A name that starts with '*' is
+ * the SID of a deleted account: it holds its rights, but no lookup maps it. Strings are UTF-16 as
+ * LSA returns them; failures return the real NTSTATUS codes. Memory is cleared when it is freed.
  */
 #include <errno.h>
+#include <malloc.h>
 #include <stdint.h>
 #include <stdio.h>
 #include <stdlib.h>
@@ -46,6 +48,7 @@ typedef struct {
     size_t rightCount;
     WCHAR **rights;       /* NUL-terminated each */
     unsigned char sid[SID_SIZE];
+    int deleted;
 } Account;
 
 typedef struct {
@@ -149,6 +152,7 @@ static int parseLine(Policy *p, const char *line)
     memset(a, 0, sizeof(Account));
     if ((a->name = utf16(s, (size_t)(e - s))) == NULL) return 0;
     makeSid(a->sid, 5, 1000 + (uint32_t)p->count);
+    a->deleted = *s == '*';
     p->count++;
     for (r = colon + 1; *r; ) {
         const char *end = strchr(r, ','), *rs = r, *re;
@@ -224,6 +228,7 @@ NTSTATUS LsaClose(void *objectHandle)
 
 NTSTATUS LsaFreeMemory(void *buffer)
 {
+    if (buffer != NULL) memset(buffer, 0, malloc_usable_size(buffer));
     free(buffer);
     return STATUS_SUCCESS;
 }
@@ -252,6 +257,13 @@ static Account *findBySid(Policy *p, const void *sid)
     for (i = 0; sid != NULL && i < p->count; i++)
         if (memcmp(p->accounts[i].sid, sid, sidLength(p->accounts[i].sid)) == 0) return &p->accounts[i];
     return NULL;
+}
+
+/* The account a lookup maps the SID to; a deleted account's SID maps to none. */
+static Account *lookupSid(Policy *p, const void *sid)
+{
+    Account *a = findBySid(p, sid);
+    return a != NULL && !a->deleted ? a : NULL;
 }
 
 static int holds(const Account *a, const LSA_UNICODE_STRING *right)
@@ -363,7 +375,7 @@ NTSTATUS LsaLookupSids(void *policyHandle, uint32_t count, void **sids, LSA_REFE
     *referencedDomains = NULL;
     *names = NULL;
     for (i = 0; i < count; i++) {
-        Account *a = findBySid(p, sids[i]);
+        Account *a = lookupSid(p, sids[i]);
         size += (a ? wlen(a->name) : 0) * 2 + 2;
     }
 
@@ -375,7 +387,7 @@ NTSTATUS LsaLookupSids(void *policyHandle, uint32_t count, void **sids, LSA_REFE
 
     text = (char *)(*names + count);
     for (i = 0; i < count; i++) {
-        Account *a = findBySid(p, sids[i]);
+        Account *a = lookupSid(p, sids[i]);
         (*names)[i].Use = a ? SID_TYPE_USER : SID_TYPE_UNKNOWN;
         (*names)[i].DomainIndex = a ? 0 : -1;
         putString(&(*names)[i].Name, a ? a->name : empty, &text);
@@ -385,10 +397,7 @@ NTSTATUS LsaLookupSids(void *policyHandle, uint32_t count, void **sids, LSA_REFE
     return lookupStatus(mapped, count, (void **)names, referencedDomains);
 }
 
-/*
- * Each translated SID points at the account's SID held by the open policy, so it stays valid until
- * LsaClose even after the lookup buffer is freed.
- */
+/* Each translated SID is copied into the returned buffer, after the array, and is freed with it. */
 NTSTATUS LsaLookupNames2(void *policyHandle, uint32_t flags, uint32_t count, LSA_UNICODE_STRING *names,
                          LSA_REFERENCED_DOMAIN_LIST **referencedDomains, LSA_TRANSLATED_SID2 **sids)
 {
@@ -398,7 +407,7 @@ NTSTATUS LsaLookupNames2(void *policyHandle, uint32_t flags, uint32_t count, LSA
     if (p == NULL) return STATUS_INVALID_HANDLE;
     *referencedDomains = NULL;
     *sids = NULL;
-    if ((*sids = calloc(count ? count : 1, sizeof(LSA_TRANSLATED_SID2))) == NULL || (*referencedDomains = localDomain(p)) == NULL) {
+    if ((*sids = calloc(count ? count : 1, sizeof(LSA_TRANSLATED_SID2) + SID_SIZE)) == NULL || (*referencedDomains = localDomain(p)) == NULL) {
         free(*sids);
         *sids = NULL;
         return STATUS_NO_MEMORY;
@@ -407,9 +416,9 @@ NTSTATUS LsaLookupNames2(void *policyHandle, uint32_t flags, uint32_t count, LSA
     for (i = 0; i < count; i++) {
         Account *a = NULL;
         for (j = 0; j < p->count && a == NULL; j++)
-            if (wequal(&names[i], p->accounts[j].name)) a = &p->accounts[j];
+            if (!p->accounts[j].deleted && wequal(&names[i], p->accounts[j].name)) a = &p->accounts[j];
         (*sids)[i].Use = a ? SID_TYPE_USER : SID_TYPE_UNKNOWN;
-        (*sids)[i].Sid = a ? a->sid : NULL;
+        (*sids)[i].Sid = a ? memcpy((unsigned char *)(*sids + count) + i * SID_SIZE, a->sid, SID_SIZE) : NULL;
         (*sids)[i].DomainIndex = a ? 0 : -1;
         mapped += a != NULL;
     }

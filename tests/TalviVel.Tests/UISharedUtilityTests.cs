@@ -37,10 +37,12 @@ namespace TalviVel.Tests
         {
             WmiRepository.Clear();
             var drive = Wmi("Win32_DiskDrive", ("Model", "Disk A"), ("Index", 0u), ("MediaType", "Fixed hard disk media"),
-                ("Availability", (ushort)3), ("StatusInfo", (ushort)3));
-            var boot = Wmi("Win32_DiskPartition", ("Index", 0u), ("Type", "NTFS"), ("Availability", (ushort)3), ("Access", (ushort)3));
+                ("Availability", (ushort)3), ("StatusInfo", (ushort)3), ("InstallDate", "20261201093000.000000+060"));
+            var boot = Wmi("Win32_DiskPartition", ("Index", 0u), ("Type", "NTFS"), ("Availability", (ushort)3), ("Access", (ushort)3),
+                ("InstallDate", "20261201093000.000000+060"));
             var data = Wmi("Win32_DiskPartition", ("Index", 1u), ("Type", "GPT: Basic Data"));
-            var c = Wmi("Win32_LogicalDisk", ("Caption", "C:"), ("DriveType", 3u), ("FileSystem", "NTFS"), ("Status", "OK"));
+            var c = Wmi("Win32_LogicalDisk", ("Caption", "C:"), ("DriveType", 3u), ("FileSystem", "NTFS"), ("Status", "OK"),
+                ("InstallDate", "20261201093000.000000+060"));
             var d = Wmi("Win32_LogicalDisk", ("Caption", "D:"), ("DriveType", 3u), ("Access", (ushort)3));
             WmiRepository.Relate(drive, boot);
             WmiRepository.Relate(drive, data);
@@ -54,6 +56,9 @@ namespace TalviVel.Tests
             Assert.Equal(DiskDriveMediaType.FixedHardDrive, only.MediaType);
             Assert.Equal(DiskDriveAvailability.RunningOrFullPower, only.Availability);
             Assert.Equal(DiskDriveStatusInfo.Enabled, only.StatusInfo);
+            var installed = new DateTime(2026, 12, 1, 8, 30, 0);
+            Assert.Equal(installed, only.InstallDate.ToUniversalTime());
+            Assert.Equal(installed, only.Partitions[0].InstallDate.ToUniversalTime());
             Assert.Equal(DiskPartitionAccess.ReadWriteSupported, only.Partitions[0].Access);
             Assert.Equal("C:, D:", only.DriveLetters);
             Assert.Equal(new[] { DiskPartitionType.NTFS, DiskPartitionType.Unknown }, only.Partitions.Select(p => p.Type).ToArray());
@@ -61,6 +66,7 @@ namespace TalviVel.Tests
             var first = Assert.Single(only.Partitions[0].LogicalDisks);
             Assert.Equal(LogicalDiskDriveType.LocalDisk, first.DriveType);
             Assert.Equal(LogicalDiskStatus.OK, first.Status);
+            Assert.Equal(installed, first.InstallDate.ToUniversalTime());
             Assert.Equal("NTFS", first.FileSystem);
             Assert.Equal(LogicalDiskAccess.ReadWriteSupported, only.Partitions[1].LogicalDisks[0].Access);
             Assert.Equal(LogicalDiskAccess.Unknown, first.Access);
@@ -144,10 +150,13 @@ namespace TalviVel.Tests
             using (var lsa = OpenPolicy(
                 "backup: SeBackupPrivilege, SeServiceLogonRight",
                 "operator: SeBackupPrivilege",
+                "*S-1-5-21-0-0-0-1002: SeBackupPrivilege",
                 "guest:"))
             {
+                // The deleted account's SID isn't mapped to a name, so it is left out.
                 Assert.Equal(new[] { "backup", "operator" }, lsa.GetPrivilegedAccounts(Privileges.SeBackupPrivilege));
                 Assert.Equal(new[] { "backup" }, lsa.GetPrivilegedAccounts(Rights.SeServiceLogonRight));
+                Assert.Empty(lsa.GetPrivilegedAccounts(Rights.SeBatchLogonRight));
                 Assert.Empty(lsa.GetAccountRights("guest"));
             }
         }
@@ -157,10 +166,8 @@ namespace TalviVel.Tests
         {
             using (var lsa = OpenPolicy("backup: SeBackupPrivilege"))
             {
-                // ERROR_NONE_MAPPED for an account the policy doesn't know; ERROR_NO_MORE_ITEMS
-                // when no account holds the right.
+                // ERROR_NONE_MAPPED for an account the policy doesn't know.
                 Assert.Equal(1332, Assert.Throws<Win32Exception>(() => lsa.GetAccountRights("nobody")).NativeErrorCode);
-                Assert.Equal(259, Assert.Throws<Win32Exception>(() => lsa.GetPrivilegedAccounts(Rights.SeBatchLogonRight)).NativeErrorCode);
             }
         }
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
+using System.Security.Principal;
 using static TalviVel.UI.Shared.Utility.LocalSecurityAuthority.LocalSecurityAuthorityAPI;
 
 namespace TalviVel.UI.Shared.Utility.LocalSecurityAuthority
@@ -22,6 +23,10 @@ namespace TalviVel.UI.Shared.Utility.LocalSecurityAuthority
         private const uint STATUS_ACCESS_DENIED = 0xC0000022;
         private const uint STATUS_INSUFFICIENT_RESOURCES = 0xC000009A;
         private const uint STATUS_NO_MEMORY = 0xC0000017;
+        // Not failures: some SIDs weren't mapped to names, or no account holds the right.
+        private const uint STATUS_SOME_NOT_MAPPED = 0x00000107;
+        private const uint STATUS_NO_MORE_ENTRIES = 0x8000001A;
+        private const int SID_TYPE_UNKNOWN = 8;
         #endregion
 
         #region Private Properties
@@ -161,8 +166,9 @@ namespace TalviVel.UI.Shared.Utility.LocalSecurityAuthority
                 finally 
                 { 
                     // The buffer LSA gave back is freed on every path, including when the
-                    // enumeration returned a nonzero status.
+                    // enumeration returned a nonzero status, and so is the copied SID.
                     LsaFreeMemory(enumerationBuffer);
+                    Marshal.FreeHGlobal(sid);
                 }
             }
 
@@ -171,7 +177,9 @@ namespace TalviVel.UI.Shared.Utility.LocalSecurityAuthority
 
         /// <summary>
         /// Lists the names of accounts that hold the named right. The SIDs from the enumeration are
-        /// turned into names with LsaLookupSids, and a nonzero status from either call throws.
+        /// turned into names with LsaLookupSids; SIDs it can't map, such as those of deleted
+        /// accounts, are left out. The list is empty when no account holds the right, and any other
+        /// failure status from either call throws.
         /// </summary>
         private List<string> EnumerateAccountsWithUserRight(string privilege)
         {
@@ -204,7 +212,7 @@ namespace TalviVel.UI.Shared.Utility.LocalSecurityAuthority
                 // as an array of PSID.
                 result = LsaLookupSids(this.lsaHandle, infos.Length, enumBuffer, out domainList, out namesList);
 
-                if (result == 0)
+                if (result == 0 || result == LocalSecurityAuthorityHelper.STATUS_SOME_NOT_MAPPED)
                 {
                     var names = new LSA_TRANSLATED_NAME[countReturned];
                     offset = namesList.ToInt64();
@@ -213,6 +221,10 @@ namespace TalviVel.UI.Shared.Utility.LocalSecurityAuthority
                     {
                         names[i] = (LSA_TRANSLATED_NAME)Marshal.PtrToStructure((IntPtr)offset, typeof(LSA_TRANSLATED_NAME));
                         offset += Marshal.SizeOf(typeof(LSA_TRANSLATED_NAME));
+                        if (names[i].Use == LocalSecurityAuthorityHelper.SID_TYPE_UNKNOWN)
+                        {
+                            continue;
+                        }
 
                         var thisAccount = names[i].Name;
                         // Length is in bytes, so halving it gives the number of UTF-16 characters.
@@ -220,17 +232,19 @@ namespace TalviVel.UI.Shared.Utility.LocalSecurityAuthority
                         accounts.Add(thisAccount.Buffer.Substring(0, thisAccount.Length / 2));
                     }
 
-                    // These buffers are freed only on the success path shown here.
                     LsaFreeMemory(enumBuffer);
                     LsaFreeMemory(domainList);
                     LsaFreeMemory(namesList);
                 }
                 else
                 {
+                    LsaFreeMemory(enumBuffer);
+                    LsaFreeMemory(domainList);
+                    LsaFreeMemory(namesList);
                     ThrowException(result);
                 }
             }
-            else
+            else if (result != LocalSecurityAuthorityHelper.STATUS_NO_MORE_ENTRIES)
             {
                 ThrowException(result);
             }
@@ -258,8 +272,8 @@ namespace TalviVel.UI.Shared.Utility.LocalSecurityAuthority
         }
 
         /// <summary>
-        /// Looks up one account name and returns its SID pointer. The SID is read out of the lookup
-        /// buffer, and that buffer is freed before the method returns.
+        /// Looks up one account name and returns a copy of its SID, which the caller frees with
+        /// Marshal.FreeHGlobal. The copy is made before the lookup buffer that holds the SID is freed.
         /// </summary>
         private IntPtr GetAccountSID(string account)
         {
@@ -292,12 +306,16 @@ namespace TalviVel.UI.Shared.Utility.LocalSecurityAuthority
                 typeof(LSA_TRANSLATED_SID2)
             );
 
-            // This frees the buffer that held the translated SID while the returned lts.Sid still
-            // points into it.
+            var accountSid = new SecurityIdentifier(lts.Sid);
+            var sidBytes = new byte[accountSid.BinaryLength];
+            accountSid.GetBinaryForm(sidBytes, 0);
+            IntPtr sid = Marshal.AllocHGlobal(sidBytes.Length);
+            Marshal.Copy(sidBytes, 0, sid, sidBytes.Length);
+
             LsaFreeMemory(tsids);
             LsaFreeMemory(tdom);
 
-            return lts.Sid;
+            return sid;
         }
 
         private void ThrowException(uint result)

@@ -136,10 +136,8 @@ namespace TalviVel.UI.Shared.Utility.HardwareManagement.MassStorage
                             driveIndex = Convert.ToUInt32(property.Value);
                             break;
                         case "InstallDate":
-                            // InstallDate comes from WMI in DMTF datetime form. Convert.ToDateTime
-                            // may not parse that form, in which case the field stays at
-                            // DateTime.MinValue.
-                            driveInstallDate = Convert.ToDateTime(property.Value);
+                            // InstallDate comes from WMI in DMTF datetime form.
+                            driveInstallDate = ManagementDateTimeConverter.ToDateTime(Convert.ToString(property.Value));
                             break;
                         case "InterfaceType":
                             // The string "1394" can't be an enum member name, so it is mapped by

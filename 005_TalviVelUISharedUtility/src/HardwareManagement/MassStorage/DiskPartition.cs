@@ -259,9 +259,8 @@ namespace TalviVel.UI.Shared.Utility.HardwareManagement.MassStorage
                             partitionIndex = Convert.ToUInt32(propData.Value);
                             break;
                         case "InstallDate":
-                            // A WMI datetime string that Convert.ToDateTime cannot read throws
-                            // here, leaving InstallDate at DateTime.MinValue.
-                            partitionInstallDate = Convert.ToDateTime(propData.Value);
+                            // WMI gives the date in DMTF datetime form.
+                            partitionInstallDate = ManagementDateTimeConverter.ToDateTime(Convert.ToString(propData.Value));
                             break;
                         case "LastErrorCode":
                             partitionLastErrorCode = Convert.ToUInt32(propData.Value);

@@ -255,9 +255,9 @@ namespace TalviVel.UI.Shared.Utility.HardwareManagement.MassStorage
                             diskFreeSpace = Convert.ToUInt64(propData.Value);
                             break;
                         case "InstallDate":
-                            // Unparseable date strings throw and leave the default
-                            // DateTime.MinValue.
-                            diskInstallDate = Convert.ToDateTime(propData.Value);
+                            // WMI gives the date in DMTF datetime form; unparseable strings
+                            // throw and leave the default DateTime.MinValue.
+                            diskInstallDate = ManagementDateTimeConverter.ToDateTime(Convert.ToString(propData.Value));
                             break;
                         case "LastErrorCode":
                             diskLastErrorCode = Convert.ToUInt32(propData.Value);

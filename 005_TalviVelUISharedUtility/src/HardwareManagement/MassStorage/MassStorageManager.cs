@@ -46,16 +46,18 @@ namespace TalviVel.UI.Shared.Utility.HardwareManagement.MassStorage
         /// <summary>Loads the host systems disk drives.</summary>
         private void LoadDiskDrives()
         {
-            // The list is assigned before querying, so a failed query still leaves a non-null list
-            // and the next call will not retry.
-            diskDrives = new List<DiskDrive>();
+            // The list is assigned only after the query, so a failed query leaves it null and the
+            // next call will retry.
+            var drives = new List<DiskDrive>();
             ManagementObjectSearcher diskDriveSearcher =
                 new ManagementObjectSearcher("SELECT * FROM Win32_DiskDrive");
             ManagementObjectCollection collectionDiskDrive = diskDriveSearcher.Get();
             foreach (ManagementObject diskDrive in collectionDiskDrive)
             {
-                diskDrives.Add(new DiskDrive(diskDrive));
+                drives.Add(new DiskDrive(diskDrive));
             }
+
+            diskDrives = drives;
         }
     }
 }
