@@ -144,8 +144,8 @@ namespace TalviVel.WinCC.Workflows.Code
 
             set
             {
-                // A null value throws here; only the id is kept.
-                this.selectedDatastore = value.Id.ToString();
+                // A null value clears the selection; only the id is kept.
+                this.selectedDatastore = value?.Id.ToString();
                 OnPropertyChanged("SelectedVsphereDatastore");
             }
         }

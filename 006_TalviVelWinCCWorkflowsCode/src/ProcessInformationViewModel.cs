@@ -57,7 +57,7 @@ namespace TalviVel.WinCC.Workflows.Code
       this.agent = agent;
       
       if (processId <= 0)
-        throw new ArgumentNullException("processId");
+        throw new ArgumentOutOfRangeException("processId");
       this.processId = processId;
 
       try
@@ -359,8 +359,8 @@ namespace TalviVel.WinCC.Workflows.Code
     {
       get 
       {
-        // Reads PathList[0] directly, so an empty path array throws here.
-        if(process.Progress != null && !String.IsNullOrEmpty(PathList[0]) && !String.IsNullOrEmpty(PathList[0].Trim()))
+        // A null path list shows no path; an empty path array throws here.
+        if(process.Progress != null && !String.IsNullOrEmpty(PathList?[0]) && !String.IsNullOrEmpty(PathList[0].Trim()))
           return true;
         return false;        
       }
@@ -401,8 +401,8 @@ namespace TalviVel.WinCC.Workflows.Code
       get 
       {
         // A dead process short-circuits before the path is read, so SharePathList is only indexed
-        // while alive.
-        return ProcessAlive && !String.IsNullOrEmpty(process.Progress.SharePathList[0].Trim())
+        // while alive, and a null list shows no button.
+        return ProcessAlive && !String.IsNullOrEmpty(process.Progress.SharePathList?[0].Trim())
           && (IsVSphere || RecoveryToolInstalled)
           ;
       }

@@ -577,6 +577,10 @@ namespace TalviVel.WinCC.Workflows.Code
                 }
 
             }
+            catch (ThreadAbortException)
+            {
+                // The download was cancelled or replaced by a new one, so it reports nothing.
+            }
             catch (Exception ex)
             {
                 LogManager.Logger.Error(ex, "Failed to download catalog");

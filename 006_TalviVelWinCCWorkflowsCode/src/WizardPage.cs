@@ -37,8 +37,12 @@ namespace TalviVel.WinCC.Workflows.Code
         {
             OnNavigating(direction, e);
             // Unsubscribing after the override lets it still receive changes, and keeps the cached
-            // model from calling into a page no longer shown.
-            Model.PropertyChanged -= PropertyChanged;
+            // model from calling into a page no longer shown. A cancelled navigation keeps the page
+            // shown, so it stays subscribed.
+            if (!e.Cancel)
+            {
+                Model.PropertyChanged -= PropertyChanged;
+            }
         }
 
         public virtual void OnNavigating(Direction direction, CancelEventArgs e)

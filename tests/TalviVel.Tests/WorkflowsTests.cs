@@ -169,22 +169,24 @@ namespace TalviVel.Tests
         }
 
         [Fact]
-        public void AbortingARunningCatalogDownloadReportsItAsFailed()
+        public void RestartingOrCancellingACatalogDownloadEndsItWithoutAReport()
         {
             var wizard = Wizard(true);
             AddSafeset(1, 1, false, "vm1");
-            service.CatalogDownloadPolls = 100;
             var page = new VRASelectSafesetViewModel(wizard.Agent, wizard.Agent.LoadVaultCollection()[0], wizard.Job, wizard.Job.LoadSafesets(), wizard.Job.GetDefaultRestoreOptions());
-            Exception failure = null;
-            var ended = new ManualResetEventSlim();
-            page.DownloadCatalogsFromVaultFailed += e => { failure = e; ended.Set(); };
-            page.DownloadCatalogsFromVaultCompleted += ended.Set;
+            var reported = new List<string>();
+            page.DownloadCatalogsFromVaultFailed += e => reported.Add(e.GetType().Name);
+            page.DownloadCatalogsFromVaultCompleted += () => reported.Add("completed");
+            Func<int> downloads = () => wizard.Agent.LoadProcessCollection().Count(p => p.Command == ProcessCommandType.CatalogDownload);
 
+            // Each download would end after a second; the second replaces the first and is cancelled.
             page.DownloadCatalogsAsync();
-            Assert.True(SpinWait.SpinUntil(() => wizard.Agent.LoadProcessCollection().Any(p => p.Command == ProcessCommandType.CatalogDownload), Wait));
+            Assert.True(SpinWait.SpinUntil(() => downloads() >= 1, Wait));
+            page.DownloadCatalogsAsync();
+            Assert.True(SpinWait.SpinUntil(() => downloads() >= 2, Wait));
             page.AbortDownloadCatalogsAsync();
-            Assert.True(ended.Wait(Wait));
-            Assert.IsType<ThreadAbortException>(failure);
+            Thread.Sleep(3000);
+            Assert.Empty(reported);
         }
 
         [Fact]
@@ -378,6 +380,12 @@ namespace TalviVel.Tests
 
             var missing = Assert.Throws<ProcessBusinessException>(() => new ProcessInformationViewModel(wizard.Agent, processId));
             Assert.Equal(ProcessBusinessException.ReasonType.NotFound, missing.Reason);
+
+            // Mounts with no share path yet: one still running, one that failed.
+            int sharing = service.AddProcess(new ProcessInfo { jobName = "Payroll", command = "Mount" }, new ProcessProgress { isAlive = true });
+            Assert.False(new ProcessInformationViewModel(wizard.Agent, sharing).ShowRecoveryButton);
+            int failed = service.AddProcess(new ProcessInfo { jobName = "Payroll", command = "Mount" }, new ProcessProgress());
+            Assert.Equal(Messages.FailedToCreateShare, new ProcessInformationViewModel(wizard.Agent, failed).ShareHeader);
         }
 
         [Theory]
