@@ -200,8 +200,15 @@ namespace TalviVel.I18N
 			return;
 		}
 
-		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		protected unsafe virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
+			// The native message is destroyed and freed once; a second call finds it null.
+			if (this.message != null)
+			{
+				NativeModule.DestroyMessage(this.message);
+				NativeModule.delete(this.message, 224u);
+				this.message = null;
+			}
 		}
 
 		public void Dispose()

@@ -45,6 +45,19 @@ internal static unsafe class NativeModule
 	}
 
 	/// <summary>
+	/// Destructor of the native Message: frees each parameter string and the parameter list.
+	/// </summary>
+	public static void DestroyMessage(I18NMessage.Message* target)
+	{
+		for (int i = 0; i < target->parameterCount_; i++)
+		{
+			Marshal.FreeHGlobal(target->parameters_[i]);
+		}
+		Marshal.FreeHGlobal((IntPtr)target->parameters_);
+		*target = default(I18NMessage.Message);
+	}
+
+	/// <summary>
 	/// Copy constructor of the 40-byte native MessageTime.
 	/// </summary>
 	public static void CopyMessageTime(I18NMessage.MessageTime* destination, I18NMessage.MessageTime* source)

@@ -59,6 +59,11 @@ namespace TalviVel.Tests
             Assert.Equal(new[] { "1.5", "" }, Parameters(m));
             m = Native(new I18N_Message());
             Assert.Equal(new[] { 0, 1, 0 }, new[] { m->id_, m->severity_, m->parameterCount_ });
+
+            var message = new I18N_Message(11, new object[] { "disk" });
+            message.Dispose();
+            Assert.True(Native(message) == null);
+            message.Dispose();
         }
 
         [Fact]
