@@ -9,7 +9,7 @@ namespace TalviVel.I18N
 		/// Opens the native engine for the language (null for the default language) over the
 		/// folder that holds the message stores.
 		/// </summary>
-		private unsafe void Inititalize(string languageID, string storesLocation)
+		private unsafe void Initialize(string languageID, string storesLocation)
 		{
 			this.engine = (I18NTranslation.TranslationEngine*)Marshal.AllocHGlobal(sizeof(I18NTranslation.TranslationEngine));
 			this.engine->languageID_ = Marshal.StringToHGlobalUni(languageID);

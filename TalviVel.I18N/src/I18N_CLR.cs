@@ -28,10 +28,9 @@ namespace TalviVel.I18N
 	{
 		private I18NSeverity severityFilter;
 
-		public I18NLogger(I18NSeverity _severityFilter) : base()
+		public I18NLogger(I18NSeverity _severityFilter)
 		{
 			this.severityFilter = _severityFilter;
-			return;
 		}
 
 		/// <summary>
@@ -39,7 +38,6 @@ namespace TalviVel.I18N
 		/// </summary>
 		public I18NLogger() : this(I18NSeverity.I)
 		{
-			return;
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
@@ -58,7 +56,6 @@ namespace TalviVel.I18N
 		{
 			this.Dispose(true);
 			GC.SuppressFinalize(this);
-			return;
 		}
 	}
 
@@ -66,17 +63,14 @@ namespace TalviVel.I18N
 	{
 		public I18NException(string message, Exception innerException) : base(message, innerException)
 		{
-			return;
 		}
 
 		public I18NException(string message) : base(message)
 		{
-			return;
 		}
 
-		public I18NException() : base()
+		public I18NException()
 		{
-			return;
 		}
 	}
 
@@ -84,11 +78,11 @@ namespace TalviVel.I18N
 	{
 		private static I18NLogger logger;
 
-		public unsafe I18N_Message(int id, I18NSeverity severity, object[] @params) : base()
+		public unsafe I18N_Message(int id, I18NSeverity severity, object[] @params)
 		{
 			// A null allocation leaves this.message null, yet the following write to severity_
 			// dereferences it unchecked.
-			I18NMessage.Message* memory = (I18NMessage.Message*)NativeModule.@new(224u);
+			I18NMessage.Message* memory = (I18NMessage.Message*)NativeModule.@new((uint)sizeof(I18NMessage.Message));
 			bool constructed = false;
 			try
 			{
@@ -99,19 +93,18 @@ namespace TalviVel.I18N
 			{
 				if (!constructed)
 				{
-					NativeModule.delete(memory, 224u);
+					NativeModule.delete(memory, (uint)sizeof(I18NMessage.Message));
 				}
 			}
 			// Overwrites the severity set by construction; the cast relies on I18NSeverity values
 			// matching the native severity integers.
 			this.message->severity_ = (int)severity;
 			this.AddParameters(@params);
-			return;
 		}
 
-		public unsafe I18N_Message(int id, object[] @params) : base()
+		public unsafe I18N_Message(int id, object[] @params)
 		{
-			I18NMessage.Message* memory = (I18NMessage.Message*)NativeModule.@new(224u);
+			I18NMessage.Message* memory = (I18NMessage.Message*)NativeModule.@new((uint)sizeof(I18NMessage.Message));
 			bool constructed = false;
 			try
 			{
@@ -122,18 +115,17 @@ namespace TalviVel.I18N
 			{
 				if (!constructed)
 				{
-					NativeModule.delete(memory, 224u);
+					NativeModule.delete(memory, (uint)sizeof(I18NMessage.Message));
 				}
 			}
-			// Severity 1 is I18NSeverity.I, the same default the parameterless logger uses.
-			this.message->severity_ = 1;
+			// I18NSeverity.I is the same default the parameterless logger uses.
+			this.message->severity_ = (int)I18NSeverity.I;
 			this.AddParameters(@params);
-			return;
 		}
 
-		public unsafe I18N_Message(int id, I18NSeverity severity) : base()
+		public unsafe I18N_Message(int id, I18NSeverity severity)
 		{
-			I18NMessage.Message* memory = (I18NMessage.Message*)NativeModule.@new(224u);
+			I18NMessage.Message* memory = (I18NMessage.Message*)NativeModule.@new((uint)sizeof(I18NMessage.Message));
 			bool constructed = false;
 			try
 			{
@@ -146,15 +138,14 @@ namespace TalviVel.I18N
 			{
 				if (!constructed)
 				{
-					NativeModule.delete(memory, 224u);
+					NativeModule.delete(memory, (uint)sizeof(I18NMessage.Message));
 				}
 			}
-			return;
 		}
 
-		public unsafe I18N_Message(int id) : base()
+		public unsafe I18N_Message(int id)
 		{
-			I18NMessage.Message* memory = (I18NMessage.Message*)NativeModule.@new(224u);
+			I18NMessage.Message* memory = (I18NMessage.Message*)NativeModule.@new((uint)sizeof(I18NMessage.Message));
 			bool constructed = false;
 			try
 			{
@@ -165,19 +156,18 @@ namespace TalviVel.I18N
 			{
 				if (!constructed)
 				{
-					NativeModule.delete(memory, 224u);
+					NativeModule.delete(memory, (uint)sizeof(I18NMessage.Message));
 				}
 			}
-			this.message->severity_ = 1;
-			return;
+			this.message->severity_ = (int)I18NSeverity.I;
 		}
 
-		public unsafe I18N_Message() : base()
+		public unsafe I18N_Message()
 		{
 			// Every parameterless construction clears the shared static logger, undoing any
 			// earlier SetLogger call for all instances.
 			I18N_Message.logger = null;
-			I18NMessage.Message* memory = (I18NMessage.Message*)NativeModule.@new(224u);
+			I18NMessage.Message* memory = (I18NMessage.Message*)NativeModule.@new((uint)sizeof(I18NMessage.Message));
 			bool constructed = false;
 			try
 			{
@@ -188,16 +178,14 @@ namespace TalviVel.I18N
 			{
 				if (!constructed)
 				{
-					NativeModule.delete(memory, 224u);
+					NativeModule.delete(memory, (uint)sizeof(I18NMessage.Message));
 				}
 			}
-			return;
 		}
 
 		public static void SetLogger(I18NLogger _logger)
 		{
 			I18N_Message.logger = _logger;
-			return;
 		}
 
 		protected unsafe virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
@@ -206,7 +194,7 @@ namespace TalviVel.I18N
 			if (this.message != null)
 			{
 				NativeModule.DestroyMessage(this.message);
-				NativeModule.delete(this.message, 224u);
+				NativeModule.delete(this.message, (uint)sizeof(I18NMessage.Message));
 				this.message = null;
 			}
 		}
@@ -215,7 +203,6 @@ namespace TalviVel.I18N
 		{
 			this.Dispose(true);
 			GC.SuppressFinalize(this);
-			return;
 		}
 
 		private unsafe I18NMessage.Message* message;
@@ -225,11 +212,10 @@ namespace TalviVel.csl
 {
 	public class TaskData: IDisposable
 	{
-		public TaskData(int vvcversion, [MarshalAs(UnmanagedType.U1)] bool ansi) : base()
+		public TaskData(int vvcversion, [MarshalAs(UnmanagedType.U1)] bool ansi)
 		{
 			this.vvcversion_ = vvcversion;
 			this.ansi_ = ansi;
-			return;
 		}
 
 		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
@@ -240,7 +226,6 @@ namespace TalviVel.csl
 		{
 			this.Dispose(true);
 			GC.SuppressFinalize(this);
-			return;
 		}
 
 		private int vvcversion_;
@@ -252,18 +237,16 @@ namespace TalviVel.I18N
 {
 	public partial class I18NTranslator: IDisposable
 	{
-		public I18NTranslator(string languageID, string storesLocation) : base()
+		public I18NTranslator(string languageID, string storesLocation)
 		{
-			// A null languageID, as passed by the other constructor, is handed on to Inititalize
+			// A null languageID, as passed by the other constructor, is handed on to Initialize
 			// unchanged.
-			this.Inititalize(languageID, storesLocation);
-			return;
+			this.Initialize(languageID, storesLocation);
 		}
 
-		public I18NTranslator(string storesLocation) : base()
+		public I18NTranslator(string storesLocation)
 		{
-			this.Inititalize(null, storesLocation);
-			return;
+			this.Initialize(null, storesLocation);
 		}
 
 		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
@@ -274,7 +257,6 @@ namespace TalviVel.I18N
 		{
 			this.Dispose(true);
 			GC.SuppressFinalize(this);
-			return;
 		}
 
 		private unsafe I18NTranslation.TranslationEngine* engine;
@@ -330,14 +312,12 @@ namespace I18NMessage
 		public static unsafe void MarshalCopy(MessageTime* destination, MessageTime* source)
 		{
 			NativeModule.CopyMessageTime(destination, source);
-			return;
 		}
 
 		[SpecialName]
 		public static unsafe void MarshalDestroy(MessageTime* target)
 		{
 			NativeModule.DestroyMessageTime(target);
-			return;
 		}
 	}
 }
@@ -371,7 +351,6 @@ namespace ModuleSupport
 					Monitor.Exit(ModuleUninitializer.@lock);
 				}
 			}
-			return;
 		}
 
 		[SecurityCritical]
@@ -381,18 +360,16 @@ namespace ModuleSupport
 			// The singleton is created in the static constructor, so the unload hooks are
 			// registered exactly once per domain.
 			ModuleUninitializer._ModuleUninitializer = new ModuleUninitializer();
-			return;
 		}
 
 		[SecuritySafeCritical]
-		private ModuleUninitializer() : base()
+		private ModuleUninitializer()
 		{
 			EventHandler _eventHandler = new EventHandler(this.SingletonDomainUnload);
 			// The same handler is attached to both events; if both fire, every registered handler
 			// runs twice.
 			AppDomain.CurrentDomain.DomainUnload += _eventHandler;
 			AppDomain.CurrentDomain.ProcessExit += _eventHandler;
-			return;
 		}
 
 		[SecurityCritical]
@@ -431,7 +408,6 @@ namespace ModuleSupport
 					Monitor.Exit(ModuleUninitializer.@lock);
 				}
 			}
-			return;
 		}
 
 		private static object @lock;
