@@ -1,7 +1,7 @@
 namespace TalviVel.WinCC.Workflows.Code
 {
     /// <summary>
-    /// Restore modes, named "&lt;plugin&gt;__&lt;mode&gt;" after 002's Constants.Plugins. The first mode
+    /// Restore modes, named "&lt;plugin&gt;__&lt;mode&gt;" after TalviVel.Utility's Constants.Plugins. The first mode
     /// of a plugin is its default.
     /// </summary>
     public enum WizardMode

@@ -236,18 +236,18 @@ NTSTATUS LsaFreeMemory(void *buffer)
 uint32_t LsaNtStatusToWinError(NTSTATUS status)
 {
     switch ((uint32_t)status) {
-    case 0x00000000: return 0;      /* ERROR_SUCCESS */
-    case 0x00000107: return 1301;   /* ERROR_SOME_NOT_MAPPED */
-    case 0x8000001A: return 259;    /* ERROR_NO_MORE_ITEMS */
-    case 0xC0000008: return 6;      /* ERROR_INVALID_HANDLE */
-    case 0xC000000D: return 87;     /* ERROR_INVALID_PARAMETER */
-    case 0xC0000017: return 8;      /* ERROR_NOT_ENOUGH_MEMORY */
-    case 0xC0000022: return 5;      /* ERROR_ACCESS_DENIED */
-    case 0xC0000034: return 2;      /* ERROR_FILE_NOT_FOUND */
-    case 0xC0000073: return 1332;   /* ERROR_NONE_MAPPED */
-    case 0xC000009A: return 1450;   /* ERROR_NO_SYSTEM_RESOURCES */
-    case 0xC0020017: return 1722;   /* RPC_S_SERVER_UNAVAILABLE */
-    default: return 317;            /* ERROR_MR_MID_NOT_FOUND */
+    case STATUS_SUCCESS: return 0;                  /* ERROR_SUCCESS */
+    case STATUS_SOME_NOT_MAPPED: return 1301;       /* ERROR_SOME_NOT_MAPPED */
+    case STATUS_NO_MORE_ENTRIES: return 259;        /* ERROR_NO_MORE_ITEMS */
+    case STATUS_INVALID_HANDLE: return 6;           /* ERROR_INVALID_HANDLE */
+    case STATUS_INVALID_PARAMETER: return 87;       /* ERROR_INVALID_PARAMETER */
+    case STATUS_NO_MEMORY: return 8;                /* ERROR_NOT_ENOUGH_MEMORY */
+    case STATUS_ACCESS_DENIED: return 5;            /* ERROR_ACCESS_DENIED */
+    case STATUS_OBJECT_NAME_NOT_FOUND: return 2;    /* ERROR_FILE_NOT_FOUND */
+    case STATUS_NONE_MAPPED: return 1332;           /* ERROR_NONE_MAPPED */
+    case 0xC000009A: return 1450;                   /* ERROR_NO_SYSTEM_RESOURCES */
+    case RPC_NT_SERVER_UNAVAILABLE: return 1722;    /* RPC_S_SERVER_UNAVAILABLE */
+    default: return 317;                            /* ERROR_MR_MID_NOT_FOUND */
     }
 }
 

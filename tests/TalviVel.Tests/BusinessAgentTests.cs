@@ -48,7 +48,6 @@ namespace TalviVel.Tests
             return Agent().LoadVaultCollection()[0];
         }
 
-        // Job 1
         [Theory]
         [InlineData(typeof(IAgent), typeof(AgentUploadsMissingRetentions))]
         [InlineData(typeof(IClusterAgent), typeof(AgentUploadsMissingRetentions))]
@@ -76,7 +75,6 @@ namespace TalviVel.Tests
             Assert.Equal("vra", agent.SystemInfo.SystemName);
         }
 
-        // Job 2
         [Fact]
         public void FeaturesReadTheAgentsOptions()
         {
@@ -163,7 +161,6 @@ namespace TalviVel.Tests
                 Assert.Throws<AgentFeaturesBusinessException>(() => Features().SupportsRandomRestore).Reason);
         }
 
-        // Job 3
         [Fact]
         public void VaultListLoadsAndIsLookedUpAndEdited()
         {
@@ -185,7 +182,6 @@ namespace TalviVel.Tests
                 Assert.Throws<VaultCollectionBusinessException>(() => Agent().LoadVaultCollection()).Reason);
         }
 
-        // Job 4
         [Fact]
         public void VaultComputersJobIsListedAndDownloaded()
         {
@@ -234,7 +230,6 @@ namespace TalviVel.Tests
             Assert.Contains("The object was not found.", ex.Message);
         }
 
-        // Job 5
         [Fact]
         public void VaultMessagesAndDistributedVaultDefault()
         {
@@ -251,7 +246,6 @@ namespace TalviVel.Tests
                 Assert.Throws<VaultBusinessException>(() => AddVault().RetryPeriodInMinutes = 0).Reason);
         }
 
-        // Job 6
         [Fact]
         public void LogPagesPlainAndFiltered()
         {
@@ -268,7 +262,6 @@ namespace TalviVel.Tests
                 Assert.Throws<LogBusinessException>(() => reader.ReadPage(new LogBrowseInfo { pageSize = 2 })).Reason);
         }
 
-        // Job 7
         [Fact]
         public void ProcessesAreFollowedStoppedTerminatedAndCleared()
         {
@@ -312,7 +305,6 @@ namespace TalviVel.Tests
             Assert.Throws<InvalidCastException>(() => ((IVsphereAgent)Agent()).LoadVsphereDatastoreCollection(null));
         }
 
-        // Job 8
         [Theory]
         [InlineData(1, 5, 1, true, true)]
         [InlineData(1, 5, 6, true, false)]

@@ -61,7 +61,7 @@ namespace TalviVel.Tests
             return writer.ToString();
         }
 
-        // Job 1: a UNC job keeps the first source's credentials and flag, all sources' items, and saves one source.
+        // A UNC job keeps the first source's credentials and flag, all sources' items, and saves one source.
         [Fact]
         public void UncJobLoadsAllSourcesAndSavesOneWithCredentials()
         {
@@ -125,7 +125,7 @@ namespace TalviVel.Tests
             Assert.Null(access.LoadJob("j1").sources[0].credentials[0].password);
         }
 
-        // Job 2: a vSphere job's verification flag and app-aware settings.
+        // A vSphere job's verification flag and app-aware settings.
         [Theory]
         [InlineData(true)]
         [InlineData(false)]
@@ -227,7 +227,7 @@ namespace TalviVel.Tests
             Assert.Equal("/", options.FileSystemSeparator);
         }
 
-        // Jobs 1-3: default restore options of each job type.
+        // Default restore options of each job type.
         [Theory]
         [InlineData("UNC", typeof(UNCRestoreOptions))]
         [InlineData("vSphere", typeof(VSphereRestoreOptions))]
@@ -249,7 +249,7 @@ namespace TalviVel.Tests
             }
         }
 
-        // Job 3: Exchange VSS mount support needs the agent's CBFS mount and the vault's random restore.
+        // Exchange VSS mount support needs the agent's CBFS mount and the vault's random restore.
         [Theory]
         [InlineData(MountCapabilityStatus.Available, true, true)]
         [InlineData(MountCapabilityStatus.Available, false, false)]
@@ -267,7 +267,7 @@ namespace TalviVel.Tests
             Assert.Equal(MountCapabilityStatus.Undefined, job.MountCapabilityStatus);
         }
 
-        // Job 4: a new job on an agent without default retentions gets them, then saves and loads back the same.
+        // A new job on an agent without default retentions gets them, then saves and loads back the same.
         [Fact]
         public void NewJobAddsMissingRetentionsAndRoundTrips()
         {
@@ -298,7 +298,7 @@ namespace TalviVel.Tests
             Assert.Throws<NotSupportedException>(() => agent.LoadJob(agent.LoadJobInfoCollection().Single()));
         }
 
-        // Job 5: safesets, catalog download to its end, browse tree and search; log levels and hint.
+        // Safesets, catalog download to its end, browse tree and search; log levels and hint.
         [Fact]
         public void CatalogDownloadRunsToItsEndAndTheCatalogBrowses()
         {

@@ -14,7 +14,7 @@ using Xunit;
 namespace TalviVel.Tests
 {
     /// <summary>
-    /// Tests of folder 005. They share the stand-in WMI repository, so they run in one class.
+    /// Tests of TalviVel.UI.Shared.Utility. They share the stand-in WMI repository, so they run in one class.
     /// </summary>
     public class UISharedUtilityTests
     {

@@ -151,7 +151,7 @@ namespace TalviVel.UI.Shared.Utility.LocalSecurityAuthority
                     {
                         // The buffer holds countOfRights LSA_UNICODE_STRING structs side by side,
                         // so the pointer moves forward one struct size on each pass.
-                        for (int i = 0; i < (long)countOfRights; i++)
+                        for (int i = 0; i < countOfRights; i++)
                         {
                             userRight = (LSA_UNICODE_STRING)Marshal.PtrToStructure(tempPtr, typeof(LSA_UNICODE_STRING));
                             rights.Add(userRight.Buffer);

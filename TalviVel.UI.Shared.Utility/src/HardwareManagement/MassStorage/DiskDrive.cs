@@ -82,8 +82,8 @@ namespace TalviVel.UI.Shared.Utility.HardwareManagement.MassStorage
         #region Private Methods
         private void LoadProperties(ManagementObject baseDiskDrive)
         {
-            // Each property is converted in its own try block. A failed conversion, such as a null
-            // Value for a numeric property, leaves only that field at its default and loading goes
+            // Each property is converted in its own try block. A failed conversion, such as text
+            // in a numeric property, leaves only that field at its default and loading goes
             // on with the rest.
             foreach (PropertyData property in baseDiskDrive.Properties)
             {

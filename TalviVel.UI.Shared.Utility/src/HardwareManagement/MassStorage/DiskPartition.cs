@@ -29,8 +29,8 @@ namespace TalviVel.UI.Shared.Utility.HardwareManagement.MassStorage
         private ulong partitionSize;
         private ulong partitionStartingOffset;
         /// <summary>
-        /// Strings start empty rather than null, but Convert.ToString on a null WMI value returns
-        /// null, so a property present with no value can still leave null here.
+        /// Strings start empty rather than null, and Convert.ToString gives an empty string for a
+        /// WMI property present with no value.
         /// </summary>
         private string partitionCaption = string.Empty;
         private string partitionCreationClassName = string.Empty;

@@ -38,7 +38,7 @@ namespace TalviVel.UI.Shared.Utility.HardwareManagement.MassStorage
         private LogicalDiskAccess diskAccess;
         private LogicalDiskDriveType diskDriveType;
         /// <summary>
-        /// Empty defaults can be overwritten with null when WMI reports the property with no value.
+        /// Empty defaults stay empty when WMI reports the property with no value.
         /// </summary>
         private string diskCaption = string.Empty;
         private string diskCreationClassName = string.Empty;
