@@ -139,8 +139,8 @@ namespace TalviVel.Utility
                 FileStream fs = null;
                 try
                 {
-                    // Read-only access lets the file be read while another process holds it open
-                    // for reading.
+                    // File.Open shares nothing, so a file that another handle holds open fails
+                    // here.
                     fs = File.Open(file, FileMode.Open, FileAccess.Read);
                 }
                 catch

@@ -18,22 +18,22 @@ namespace TalviVel.Utility
         /// <param name="uncompressedBytes"></param>
         public static byte[] Deflate(byte[] uncompressedBytes)
         {
-            using (MemoryStream minputStream = new MemoryStream())
+            using (MemoryStream outputStream = new MemoryStream())
             {
                 // Produces zlib-format output (header and checksum), which Inflate below reads
                 // back.
-                using (DeflaterOutputStream mdeflateStream = new DeflaterOutputStream(minputStream))
+                using (DeflaterOutputStream deflateStream = new DeflaterOutputStream(outputStream))
                 {
                     // A null array throws NullReferenceException here; an empty array still gives
                     // a short non-empty zlib stream.
-                    mdeflateStream.Write(uncompressedBytes, 0, uncompressedBytes.Length);
-                    mdeflateStream.Flush();
+                    deflateStream.Write(uncompressedBytes, 0, uncompressedBytes.Length);
+                    deflateStream.Flush();
                     // Close finishes the deflate stream and writes the trailer; reading the buffer
-                    // before this would return truncated data. It also closes minputStream, which
+                    // before this would return truncated data. It also closes outputStream, which
                     // ToArray still allows.
-                    mdeflateStream.Close();
+                    deflateStream.Close();
 
-                    return minputStream.ToArray();
+                    return outputStream.ToArray();
                 }
             }
         }
@@ -47,18 +47,18 @@ namespace TalviVel.Utility
             // as InvalidDataException with the cause attached.
             try
             {
-                using (MemoryStream minputStream = new MemoryStream(compressedBytes))
+                using (MemoryStream inputStream = new MemoryStream(compressedBytes))
                 {
-                    using (InflaterInputStream mdeflateStream = new InflaterInputStream(minputStream))
+                    using (InflaterInputStream inflateStream = new InflaterInputStream(inputStream))
                     {
-                        using (MemoryStream moutputStream = new MemoryStream())
+                        using (MemoryStream outputStream = new MemoryStream())
                         {
                             // Reads until the inflater hits end of stream, so the output size is
                             // limited only by memory.
-                            mdeflateStream.CopyTo(moutputStream);
-                            moutputStream.Flush();
+                            inflateStream.CopyTo(outputStream);
+                            outputStream.Flush();
 
-                            return moutputStream.ToArray();
+                            return outputStream.ToArray();
                         }
                     }
                 }

@@ -55,9 +55,6 @@ namespace TalviVel.Utility
         /// 32768 bytes, that is 32 KiB.
         /// </summary>
         public const int DEFAULT_DELTA_BLOCK_SIZE = 32768;
-        /// <summary>
-        /// Unit is not shown here; if minutes, 480 is eight hours.
-        /// </summary>
         public const int DEFAULT_DEFER_TIME = 480;
 
         /// <summary>
@@ -160,8 +157,8 @@ namespace TalviVel.Utility
             return (T)Enum.Parse(typeof(T), value, true);
         }
         /// <summary>
-        /// Falls back to def only for ArgumentException; null value still throws
-        /// ArgumentNullException, and numeric text still parses to an undefined value.
+        /// Falls back to def for any ArgumentException, a null value's ArgumentNullException
+        /// included; numeric text still parses to an undefined value.
         /// </summary>
         public static T Parse<T>(string value, T def)
         {
@@ -708,9 +705,6 @@ namespace TalviVel.Utility
         // Default retention types
         public enum DefaultRetention
         {
-            /// <summary>
-            /// Same names as RETENTION_DAILY text but matched through Parse, which ignores case.
-            /// </summary>
             DAILY,
             WEEKLY,
             MONTHLY
@@ -1017,9 +1011,6 @@ namespace TalviVel.Utility
 
 
 
-            /// <summary>
-            /// Explicit 14 and 15 keep the numbering unbroken before NONE.
-            /// </summary>
             EXCHANGE_2010 = 14,
 
             VSPHERE = 15,
@@ -1113,9 +1104,6 @@ namespace TalviVel.Utility
         /// </summary>
         public enum ScheduleRotation
         {
-            /// <summary>
-            /// UNKNOWN is 3, unlike most enums here where it is zero or last by ordinal.
-            /// </summary>
             UNDEFINED = -1,
             GRANDFATHER_FATHER_SON = 0,
             FATHER_SON = 1,
