@@ -12,7 +12,7 @@ namespace TalviVel.WinCC.Workflows.Code
         private readonly IAgent agent;
         private INode selectedNode;
         private bool isRootNodesLoading;
-        private bool isShowTreeViewNodes;
+        private bool isTreeViewNodesLoading;
         private Uri applianceManagementConsoleURL;
         private bool showApplianceManagementConsoleURL;
 
@@ -30,7 +30,7 @@ namespace TalviVel.WinCC.Workflows.Code
 
             this.agent = agent;
             this.isRootNodesLoading = true;
-            this.isShowTreeViewNodes = false;
+            this.isTreeViewNodesLoading = false;
             this.showApplianceManagementConsoleURL = false;
         }
 
@@ -67,10 +67,10 @@ namespace TalviVel.WinCC.Workflows.Code
 
         public bool ShowTreeViewNodesLoading
         {
-            get { return isShowTreeViewNodes; }
+            get { return isTreeViewNodesLoading; }
             set
             {
-                isShowTreeViewNodes = value;
+                isTreeViewNodesLoading = value;
                 OnPropertyChanged("ShowTreeViewNodesLoading");
             }
         }

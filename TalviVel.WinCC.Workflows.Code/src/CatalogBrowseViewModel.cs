@@ -93,12 +93,12 @@ namespace TalviVel.WinCC.Workflows.Code
         {
             // The selected items are copied first because they may come from a view over this same
             // collection, which changes while removing.
-            RestoreSelectionItem[] temp = new RestoreSelectionItem[selectedItems.Count];
-            selectedItems.CopyTo(temp, 0);
+            RestoreSelectionItem[] itemsToRemove = new RestoreSelectionItem[selectedItems.Count];
+            selectedItems.CopyTo(itemsToRemove, 0);
 
-            for (int i = 0; i < temp.Length; i++)
+            for (int i = 0; i < itemsToRemove.Length; i++)
             {
-                this.restoreSelectedItems.Remove(temp[i]);
+                this.restoreSelectedItems.Remove(itemsToRemove[i]);
             }
 
             OnPropertyChanged("RestoreSelectedItems");

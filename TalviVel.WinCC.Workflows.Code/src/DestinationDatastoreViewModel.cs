@@ -17,7 +17,7 @@ namespace TalviVel.WinCC.Workflows.Code
     {
         private IAgent agent;
         private DestinationDatastoreType destinationDatastoreType;
-        private string selectedDatastore;
+        private string selectedDatastoreId;
         private ReadOnlyCollection<VsphereDatastore> destinationDatastores;
         private volatile bool isDatastoreLoading;
         private volatile bool isDatastoreSelectionEnabled;
@@ -132,11 +132,11 @@ namespace TalviVel.WinCC.Workflows.Code
         {
             get
             {
-                if (!String.IsNullOrEmpty(selectedDatastore) && this.destinationDatastores != null)
+                if (!String.IsNullOrEmpty(selectedDatastoreId) && this.destinationDatastores != null)
                 {
                     // The selection is kept as an id and looked up each time, so it survives a
                     // reload of the list.
-                    return destinationDatastores.ToList().Find((foundDatastore) => foundDatastore.Id == this.selectedDatastore);
+                    return destinationDatastores.ToList().Find((foundDatastore) => foundDatastore.Id == this.selectedDatastoreId);
                 }
 
                 return null;
@@ -145,7 +145,7 @@ namespace TalviVel.WinCC.Workflows.Code
             set
             {
                 // A null value clears the selection; only the id is kept.
-                this.selectedDatastore = value?.Id.ToString();
+                this.selectedDatastoreId = value?.Id.ToString();
                 OnPropertyChanged("SelectedVsphereDatastore");
             }
         }

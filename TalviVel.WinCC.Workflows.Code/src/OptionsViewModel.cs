@@ -67,8 +67,8 @@ namespace TalviVel.WinCC.Workflows.Code
             get { return this.selectedLogDetailLevel; }
             set
             {
-                // Compared as EnumeratedType, so equal levels do not raise a change notification.
-                if ((EnumeratedType)this.selectedLogDetailLevel != (EnumeratedType)value)
+                // Equal levels do not raise a change notification.
+                if (this.selectedLogDetailLevel != value)
                 {
                     this.selectedLogDetailLevel = value;
                     OnPropertyChanged("SelectedLogDetailLevel");

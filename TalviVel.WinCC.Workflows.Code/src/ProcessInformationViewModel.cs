@@ -433,8 +433,8 @@ namespace TalviVel.WinCC.Workflows.Code
           else if (RecoveryToolInstalled)
           {
             string pluginName = GetToolMessageForWindowsPlugin ();
-            // Only the plugin job types in GetToolMessageForWindowsPlugin are accepted; Exchange
-            // or SqlServer alone makes this throw.
+            // Only the plugin job types in GetToolMessageForWindowsPlugin are accepted; a plain
+            // Exchange job makes this throw, while SQL jobs return the next steps above.
             if (pluginName == null)
             {
               throw new Exception (SharedResource.NotSupportedPluginForRestore);

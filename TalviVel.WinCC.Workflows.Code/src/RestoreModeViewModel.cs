@@ -160,7 +160,7 @@ namespace TalviVel.WinCC.Workflows.Code
         // cached; a null warning is fetched again on each read.
         if (restoreModes == null)
         {
-          restoreModes = ((BaseWizardSequence)this.ParentModel.SequenceFactory.GetWizardSequence(this.ParentModel)).GetAvailableModes(this.ParentModel);
+          restoreModes = this.ParentModel.SequenceFactory.GetWizardSequence(this.ParentModel).GetAvailableModes(this.ParentModel);
         }
 
         return restoreModes;
@@ -173,7 +173,7 @@ namespace TalviVel.WinCC.Workflows.Code
       {
         if (agentWarning == null) 
         {
-          agentWarning = ((BaseWizardSequence)this.ParentModel.SequenceFactory.GetWizardSequence(this.ParentModel)).AgentWarningText;
+          agentWarning = this.ParentModel.SequenceFactory.GetWizardSequence(this.ParentModel).AgentWarningText;
         }
 
         return agentWarning;
@@ -186,7 +186,7 @@ namespace TalviVel.WinCC.Workflows.Code
       {
         if (vaultWarning == null)
         {
-          vaultWarning = ((BaseWizardSequence)this.ParentModel.SequenceFactory.GetWizardSequence(this.ParentModel)).VaultWarningText;
+          vaultWarning = this.ParentModel.SequenceFactory.GetWizardSequence(this.ParentModel).VaultWarningText;
         }
 
         return vaultWarning;

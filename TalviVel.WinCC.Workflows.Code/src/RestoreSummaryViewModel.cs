@@ -26,17 +26,17 @@ namespace TalviVel.WinCC.Workflows.Code
     {
       get
       {
-        var _summary = new ObservableCollection<SummaryItem>();
+        var summary = new ObservableCollection<SummaryItem>();
 
         foreach (var key in ParentModel.SummaryList.Keys)
         {
           if (ParentModel.SummaryList[key] != null)
           {
-            _summary.Add(ParentModel.SummaryList[key]);
+            summary.Add(ParentModel.SummaryList[key]);
           }
         }
 
-        return _summary;
+        return summary;
       }
     }
 

@@ -8,7 +8,7 @@ namespace TalviVel.WinCC.Workflows.Code
   /// </summary>
   public class SelectDatabasesViewModel : CatalogBrowseViewModel
   {
-    public SelectDatabasesViewModel() : base()
+    public SelectDatabasesViewModel()
     {
     }
 

@@ -29,7 +29,7 @@ namespace TalviVel.WinCC.Workflows.Code
         #endregion
 
         #region Job
-        private TalviVel.UI.Shared.Business.Vaults.Vault vault;
+        private Vault vault;
 
         private IJob job;
         #endregion
@@ -73,7 +73,7 @@ namespace TalviVel.WinCC.Workflows.Code
 
         private bool isCatalogDownloaded = true;
 
-        private bool isSafesetComboxEmpty;
+        private bool isSafesetComboboxEmpty;
 
         private string alternateSafesetLocationPath;
 
@@ -100,7 +100,7 @@ namespace TalviVel.WinCC.Workflows.Code
         /// vault location must exist before SetAvailableSafesetLocations selects it, and job and
         /// safesets must be assigned before AutoSelectMostRecentSafeset reads them.
         /// </summary>
-        public VRASelectSafesetViewModel(TalviVel.UI.Shared.Business.Agents.IAgent agent, TalviVel.UI.Shared.Business.Vaults.Vault vault, IJob job, IEnumerable<Safeset> safesets, AbstractRestoreOptions restoreOptions)
+        public VRASelectSafesetViewModel(IAgent agent, Vault vault, IJob job, IEnumerable<Safeset> safesets, AbstractRestoreOptions restoreOptions)
         {            
             if (agent == null) throw new ArgumentNullException("agent");
             this.agent = agent;
@@ -208,12 +208,12 @@ namespace TalviVel.WinCC.Workflows.Code
 
         #region View Properties
 
-        public TalviVel.UI.Shared.Business.Agents.IAgent Agent
+        public IAgent Agent
         {
             get { return agent; }
         }
 
-        public TalviVel.UI.Shared.Business.Vaults.Vault Vault
+        public Vault Vault
         {
             get { return vault; }
         }
@@ -286,7 +286,7 @@ namespace TalviVel.WinCC.Workflows.Code
                         IsSafesetComboboxEmpty = false;
                         OnPropertyChanged("SelectedSafesetId");
                     }
-                    catch (Exception ex)
+                    catch (Exception)
                     {
                         // The new text is already stored, but this path raises no
                         // SelectedSafesetId notification.
@@ -305,10 +305,10 @@ namespace TalviVel.WinCC.Workflows.Code
 
         public bool IsSafesetComboboxEmpty
         {
-            get { return isSafesetComboxEmpty; }
+            get { return isSafesetComboboxEmpty; }
             set
             {
-                this.isSafesetComboxEmpty = value;
+                this.isSafesetComboboxEmpty = value;
                 OnPropertyChanged("IsSafesetComboboxEmpty");
             }
         }
@@ -518,7 +518,7 @@ namespace TalviVel.WinCC.Workflows.Code
             {
                 downloadCatalogsThread.Abort();
             }
-            downloadCatalogsThread = new System.Threading.Thread(DownloadCatalogs);
+            downloadCatalogsThread = new Thread(DownloadCatalogs);
             // Background, so a pending download never keeps the process alive at exit.
             downloadCatalogsThread.IsBackground = true;
             downloadCatalogsThread.Start();

@@ -233,7 +233,7 @@ namespace TalviVel.WinCC.Workflows.Code
                 Model = (T)Activator.CreateInstance(typeof(T), ((WinCCWizard)ParentContainer).Model);
                 // Stored through Model.ParentModel but read back from the wizard model below, so
                 // both must be the same object.
-                Model.ParentModel.ViewModels[viewModelName] = (ViewModelBase)Model;
+                Model.ParentModel.ViewModels[viewModelName] = Model;
             }
             // Always reads from the cache, so Model is the cached instance whether it was just
             // created or reused.
