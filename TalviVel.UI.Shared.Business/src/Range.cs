@@ -20,7 +20,7 @@ namespace TalviVel.UI.Shared.Business
 
         public override string ToString()
         {
-            return string.Format("[{0} - {1}]", (object)this.Minimum, (object)this.Maximum);
+            return string.Format("[{0} - {1}]", this.Minimum, this.Maximum);
         }
 
         public bool IsValid()

@@ -8,7 +8,6 @@ namespace TalviVel.UI.Shared.Business
     using DataAccess;
     using Utility;
     using Utils;
-    using IComponentContext = global::Autofac.IComponentContext;
 
     public class SharedBusinessRegistrationModule : Module
     {
@@ -78,7 +77,7 @@ namespace TalviVel.UI.Shared.Business
 
         private static TInterface ResolveAgent<TAgent, TInterface>(
             IComponentContext componentContext,
-            IEnumerable<global::Autofac.Core.Parameter> parameters)
+            IEnumerable<Autofac.Core.Parameter> parameters)
             where TAgent : TInterface
             where TInterface : IAgent
         {

@@ -12,7 +12,6 @@ namespace TalviVel.UI.Shared.Business
 		/// Thrown with the base Exception message only; no account name or id is attached.
 		/// </summary>
 		public UserDoesNotExistException()
-			: base()
 		{
 		}
 	}
@@ -27,7 +26,6 @@ namespace TalviVel.UI.Shared.Business
 		/// Carries no user name; the caller already knows which name it submitted.
 		/// </summary>
 		public DuplicateUsernameException()
-			: base()
 		{
 		}
 	}
@@ -39,7 +37,6 @@ namespace TalviVel.UI.Shared.Business
 	public class DuplicateExternalUserIdException : Exception
 	{
 		public DuplicateExternalUserIdException()
-			: base()
 		{
 		}
 	}
@@ -56,7 +53,6 @@ namespace TalviVel.UI.Shared.Business
         /// vault side.
         /// </summary>
         public CannotChangeExternalUserToNonExternalUserException()
-            : base()
         {
         }
     }
@@ -69,7 +65,6 @@ namespace TalviVel.UI.Shared.Business
     public class CannotChangeNonExternalUserToExternalUserException : Exception
     {
         public CannotChangeNonExternalUserToExternalUserException()
-            : base()
         {
         }
     }

@@ -24,13 +24,13 @@ namespace TalviVel.UI.Shared.Business.Agents
         private readonly IAgentInternal _agentInternal;
         private ReadOnlyCollection<EncryptionType> _supportedEncryptionMethods;
         private ReadOnlyCollection<CompressionLevel> _supportedCompressionLevels;
-        private bool? _supportsWin2KSystemState;
+        private bool? _supportsWindows2008SystemState;
         private bool? _supportsEnhancedSmtp;
         private bool? _supportsRestoreCatalogWithPassword;
         private bool? _supportsBrowseAlternateSafesetLocation;
         private bool? _supportsLogFiltering;
         private bool? _supportsRandomRestore;
-        private bool? _supportsApplicationAwareness;
+        private bool? _supportsVmApplicationAwareness;
         private bool? _supportsVmGranularRestore;
         private bool? _supportsHyperVGranularRestore;
         private bool? _supportsHyperVRapidVmRestore;
@@ -134,43 +134,43 @@ namespace TalviVel.UI.Shared.Business.Agents
         
         private List<CompressionLevel> GetSupportedCompressionLevels()
         {
-            var supportedCompressionLevelIds = new List<CompressionLevel>();
+            var compressionLevels = new List<CompressionLevel>();
 
             // When the agent is limited to Faster and Smaller, the Compression option is never
             // read. In that case a missing option does not throw.
             if (SupportFasterSmallerCompressionLevelsOnly)
             {
-                    supportedCompressionLevelIds.AddRange(new List<CompressionLevel> { CompressionLevel.Faster, CompressionLevel.Smaller });
+                    compressionLevels.AddRange(new List<CompressionLevel> { CompressionLevel.Faster, CompressionLevel.Smaller });
             }
             else
             {
                 // A null option throws rather than yielding an empty list, so the property getter
                 // never caches a failed load and the next read tries again.
-                var supportedCompressionLevels = GetFeatureOptions(FeatureType.Compression);
-                if (supportedCompressionLevels == null)
+                var supportedCompressionLevelIds = GetFeatureOptions(FeatureType.Compression);
+                if (supportedCompressionLevelIds == null)
                 {
                     throw new AgentFeaturesBusinessException(AgentFeaturesBusinessException.ReasonType.CompressionLevelsNotLoaded);
                 }
                 // Values are wrapped as given, with no filtering or de-duplication, so an
                 // unrecognised level from the agent still shows up in the list.
-                supportedCompressionLevelIds.AddRange(supportedCompressionLevels
-                    .Select(compressionLevel => new CompressionLevel(compressionLevel)));
+                compressionLevels.AddRange(supportedCompressionLevelIds
+                    .Select(compressionLevelId => new CompressionLevel(compressionLevelId)));
             }
-            return supportedCompressionLevelIds;
+            return compressionLevels;
         }
 
         /// <summary>
         /// Gets a value indicating whether system state on Windows 2008 or later is supported.
         /// False, if unknown.
         /// </summary>
-        internal bool SupportsWin2KSystemState
+        internal bool SupportsWindows2008SystemState
         {
             get
             {
                 // Each flag is fetched on first read and then cached for the life of this
                 // instance, so a later change on the agent is not seen here.
-                _supportsWin2KSystemState = _supportsWin2KSystemState ?? GetBooleanFeatureOption(FeatureType.Windows2008SystemState);
-                return _supportsWin2KSystemState.Value;
+                _supportsWindows2008SystemState = _supportsWindows2008SystemState ?? GetBooleanFeatureOption(FeatureType.Windows2008SystemState);
+                return _supportsWindows2008SystemState.Value;
             }
         }
 
@@ -229,8 +229,8 @@ namespace TalviVel.UI.Shared.Business.Agents
         {
             get
             {
-                _supportsApplicationAwareness = _supportsApplicationAwareness ?? GetBooleanFeatureOption(FeatureType.ApplicationAwarenessForVirtualMachine);
-                return _supportsApplicationAwareness.Value;
+                _supportsVmApplicationAwareness = _supportsVmApplicationAwareness ?? GetBooleanFeatureOption(FeatureType.ApplicationAwarenessForVirtualMachine);
+                return _supportsVmApplicationAwareness.Value;
             }
         }
         public virtual bool SupportsVMGranularRestore
@@ -354,7 +354,7 @@ namespace TalviVel.UI.Shared.Business.Agents
                 return 
                     _agentInternal.SystemInfo.OsSuperType == OperatingSystemSuperType.Windows
                     && !_agentInternal.SystemInfo.AgentType.Equals(AgentType.VirtualServer)
-                    && (!_agentInternal.SystemInfo.OSType.Equals(OperatingSystemType.Windows2008) || SupportsWin2KSystemState)
+                    && (!_agentInternal.SystemInfo.OSType.Equals(OperatingSystemType.Windows2008) || SupportsWindows2008SystemState)
                     ;
             }
         }
@@ -607,7 +607,7 @@ namespace TalviVel.UI.Shared.Business.Agents
         }
 
         /// <summary>
-        /// Gets a value indicaint whether windows images ransomware detection supported.
+        /// Gets a value indicating whether windows images ransomware detection supported.
         /// False if unknown.
         /// </summary>
         public bool SupportsWindowsImageRansomwareDetection
@@ -629,7 +629,7 @@ namespace TalviVel.UI.Shared.Business.Agents
         }
 
         /// <summary>
-        /// Gets a value indicaint whether local file backup & image backup ransomware detection supported.
+        /// Gets a value indicating whether local file backup and image backup ransomware detection supported.
         /// False if unknown.
         /// </summary>
         public bool SupportsRansomwareDetection
@@ -654,7 +654,7 @@ namespace TalviVel.UI.Shared.Business.Agents
         }
 
         /// <summary>
-        /// Gets a value indicaint whether vm backup ransomware verfication supported.
+        /// Gets a value indicating whether vm backup ransomware verfication supported.
         /// </summary>
         public bool SupportsVmBackupVerification
         {

@@ -9,8 +9,7 @@ namespace TalviVel.UI.Shared.Business.Common
         /// </summary>
         public static string ToLocalizedString(this BamsException exception)
         {
-            BamsException rootCause = exception.RootCause;
-            return EnumTextProvider.GetText(typeof(AgentStatusCodes.Errors), (int)rootCause.ErrorCode);
+            return EnumTextProvider.GetText(typeof(AgentStatusCodes.Errors), (int)exception.RootCause.ErrorCode);
         }
     }
 }

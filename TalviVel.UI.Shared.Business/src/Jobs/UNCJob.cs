@@ -115,16 +115,14 @@ namespace TalviVel.UI.Shared.Business.Jobs
             //Allow only one source, others should be left out
             if (job.sources == null)
             {
-                var sources = new List<JobSource> { new JobSource(DataSourceType.UNCDataSeource) };
-                job.sources = sources.ToArray();
+                job.sources = new[] { new JobSource(DataSourceType.UNCDataSeource) };
             }
 
             // Extra sources are dropped, but the items loaded from them stay in the collections
             // and are written into the one kept source below.
             if (job.sources.Length > 1)
             {
-                var sources = new List<JobSource> { job.sources[0] };
-                job.sources = sources.ToArray();
+                job.sources = new[] { job.sources[0] };
             }
 
             foreach (var source in job.sources)
@@ -145,9 +143,9 @@ namespace TalviVel.UI.Shared.Business.Jobs
             return job;
         }
 
-        public override ICatalogSearcher GetCatalogSearcher(IEnumerable<uint> safestIds)
+        public override ICatalogSearcher GetCatalogSearcher(IEnumerable<uint> safesetIds)
         {
-            return new FileSystemCatalogSearcher(agent, this.jobReference, safestIds, JobType.Unc);
+            return new FileSystemCatalogSearcher(agent, this.jobReference, safesetIds, JobType.Unc);
         }
 
         internal override void Validate()

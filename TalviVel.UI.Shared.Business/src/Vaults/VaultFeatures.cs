@@ -22,7 +22,7 @@ namespace TalviVel.UI.Shared.Business.Vaults
         /// </summary>
         public bool SupportRandomRestore
         {
-            get { return GetBoolean(global::TalviVel.Utility.Constants.VaultFeatures.SUPPORT_RANDOM_RESTORE); }
+            get { return GetBoolean(TalviVel.Utility.Constants.VaultFeatures.SUPPORT_RANDOM_RESTORE); }
         }
 
         private bool GetBoolean(string name)

@@ -547,8 +547,7 @@ namespace TalviVel.UI.Shared.Business.Vaults
                 // yields an empty collection.
                 foreach (SOAP.VaultSettings v in vaultListSoapList)
                 {
-                    Vault vault = new Vault(v, agent);
-                    vaultCollection.Add(vault);
+                    vaultCollection.Add(new Vault(v, agent));
                 }
 
                 return vaultCollection;

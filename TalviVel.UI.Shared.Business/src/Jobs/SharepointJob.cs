@@ -2,7 +2,7 @@ using TalviVel.Shared.AgentAPI.SOAP;
 using TalviVel.UI.Shared.Business.Agents.Configuration;
 using TalviVel.UI.Shared.Business.Jobs.Restore;
 using TalviVel.UI.Shared.Business.Vaults;
-using Agt = TalviVel.UI.Shared.Business.Agents;
+using TalviVel.UI.Shared.Business.Agents;
 
 namespace TalviVel.UI.Shared.Business.Jobs
 {
@@ -14,7 +14,7 @@ namespace TalviVel.UI.Shared.Business.Jobs
         /// <summary>
         /// Wraps an existing job configuration.
         /// </summary>
-        internal SharepointJob(JobConfig jobConfig, AgentConfiguration agentConfiguration, Agt.IAgentInternal agent)
+        internal SharepointJob(JobConfig jobConfig, AgentConfiguration agentConfiguration, IAgentInternal agent)
             : base(jobConfig, agentConfiguration, agent)
         {
         }
@@ -22,7 +22,7 @@ namespace TalviVel.UI.Shared.Business.Jobs
         /// <summary>
         /// Creates a new job for the given agent and vault.
         /// </summary>
-        internal SharepointJob(AgentConfiguration agentConfiguration, Agt.IAgentInternal agent, VaultReference vaultReference)
+        internal SharepointJob(AgentConfiguration agentConfiguration, IAgentInternal agent, VaultReference vaultReference)
             : base(agentConfiguration, agent, vaultReference)
         {
         }

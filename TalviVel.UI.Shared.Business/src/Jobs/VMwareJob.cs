@@ -72,8 +72,7 @@ namespace TalviVel.UI.Shared.Business.Jobs
 
         public IBrowseTree GetVSphereCatalogBrowseTree(uint safesetId, VSphereRestoreMode restoreMode)
         {
-            var safesetIds = new List<uint>() { safesetId };
-            return GetVSphereCatalogBrowseTree(safesetIds, restoreMode);
+            return GetVSphereCatalogBrowseTree(new List<uint> { safesetId }, restoreMode);
         }
 
         public override BackupOptions GetDefaultBackupOptions()
@@ -110,8 +109,7 @@ namespace TalviVel.UI.Shared.Business.Jobs
 
             // When no settings are loaded, an empty settings object is still sent. It always goes
             // on the first source.
-            vCenterVMsAppAwareSettings vSphereAppAwareSettings = (AppAwareSettings == null) ? new vCenterVMsAppAwareSettings() : AppAwareSettings.ToSoapVCenterObject();
-            job.sources[0].VCenterVMsAppAwareSettings = vSphereAppAwareSettings;
+            job.sources[0].VCenterVMsAppAwareSettings = (AppAwareSettings == null) ? new vCenterVMsAppAwareSettings() : AppAwareSettings.ToSoapVCenterObject();
 
             // Since we run vss on every backup QuickFileScan is not required.
             job.processing.quickFileScan = false;
@@ -190,8 +188,6 @@ namespace TalviVel.UI.Shared.Business.Jobs
             AppAwareSettings.Password = soapAppAwareSettings.genericpassword;
             if (soapAppAwareSettings.vmsettings != null && soapAppAwareSettings.vmsettings.Any())
             {
-                // Appends to the existing list, so loading twice on the same object would
-                // duplicate entries.
                 AppAwareSettings.IndividualVMsAppAwareSettings.AddRange(soapAppAwareSettings.vmsettings.Select(s => new IndividualVmAppAwareSettings
                 {
                     Id = s.id,
